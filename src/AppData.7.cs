@@ -10,7 +10,7 @@ using bririlin.unity.sound;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 
-using main.data;
+using data;
 
 namespace main {
 	public partial class AppData {

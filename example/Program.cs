@@ -1,0 +1,34 @@
+using System;
+using main;
+using data;
+
+// The start: plays the engine's part. It takes the player's and the village's names, starts a new
+// game, saves it to slot 0, loads it back and prints what came back.
+public static class Program
+{
+	public static void Main(string[] args)
+	{
+		AppData ad = AppData.GetInstance();
+		ad.save_.strs[0] = args.Length > 0 ? args[0] : "Player";
+		ad.save_.strs[1] = args.Length > 1 ? args[1] : "Village";
+		ad.NewData();
+		ad.currentSaveSlot_ = 0;
+		ad.SaveGame();
+		ad.LoadGame(0);
+		Console.WriteLine("Player: " + ad.save_.strs[0] + ", village: " + ad.lordVillage_.name_ + " (" + ad.lordVillage_.fname_ + ")");
+		Console.WriteLine("Lords:");
+		for (int i = 0; i < ad.lordData_.Length; i++) {
+			LordData lord = ad.lordData_[i];
+			if (lord != null) {
+				Console.WriteLine("  " + lord.id_ + " " + lord.name_ + " type " + lord.type_ + " state " + lord.state_);
+			}
+		}
+		Console.WriteLine("World map: " + ad.worldMap_[0].Length + " x " + ad.worldMap_.Length);
+		Console.WriteLine("People: " + ad.allHumans_.elementCount);
+		for (int i = 0; i < ad.allHumans_.elementCount; i++) {
+			game.Human h = (game.Human)ad.allHumans_.elementData[i];
+			Console.WriteLine("  " + h.id_ + " " + ad.characters_[h.characterIndex_].name_ + " type " + h.type_);
+		}
+		Console.WriteLine("Save record " + (1 + ad.currentSaveSlot_) + " of store 0: money " + ad.save_.lngs[0] + ", summary " + ad.sysSave_.ints[6]);
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+using bririlin.unity.ui;
+using bririlin.unity.util;
+using java.io;
+using java.util;
+using data;
+using game;
+using form;
+using battle;
+
+namespace data
+{
+	public class StageData
+	{
+		public void NewGame()
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

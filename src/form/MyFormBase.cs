@@ -1,0 +1,20 @@
+using System;
+using bririlin.unity.ui;
+using bririlin.unity.util;
+using java.io;
+using java.util;
+using data;
+using game;
+using form;
+using battle;
+
+namespace form
+{
+	public class MyFormBase
+	{
+		public static string LT(string template, string arg0)
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

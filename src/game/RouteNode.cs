@@ -1,0 +1,19 @@
+using System;
+using bririlin.unity.ui;
+using bririlin.unity.util;
+using java.io;
+using java.util;
+using data;
+using game;
+using form;
+using battle;
+
+namespace game
+{
+	public class RouteNode
+	{
+		public int flag_;
+
+		public int cost_;
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace bririlin.common.cfg
+{
+	public class Config
+	{
+		public static bool PRINT;
+	}
+}

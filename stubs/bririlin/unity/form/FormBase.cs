@@ -1,0 +1,8 @@
+using System;
+
+namespace bririlin.unity.form
+{
+	public class FormBase
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace java.lang
+{
+	public class JSystem
+	{
+		public static void Arraycopy(object src, int srcPos, object dest, int destPos, int length)
+		{
+			throw new NotImplementedException();
+		}
+	}
+}
