@@ -662,7 +662,7 @@ namespace main
 			
 			ChipModel mcm = building.model_;
 			
-			int[] translate = null;
+			int[] translate = building.mapchip_.GetCenter();
 			
 			// ---*** 方向オフセットを取得 ***---
 			int dir = 0;

@@ -663,7 +663,7 @@ return transormIsometricView_tmp;
 
 
 public long IntsToLong(int hi,int lo){
-return hi | lo;
+return ((long)hi << 32) | (lo & 0xFFFFFFFFL);
 }
 
 public static long Sum(long[] list) {

@@ -68,9 +68,7 @@ namespace main
 			recordReports_ = JTool.MakeArray<long[][][]>(new int[] { 2, 2, 8 });
 			warBattleForce_ = new int[0];
 			worldMapMarchRoute_ = new int[0][][];
-			takeChips_ = new bool[chipModels_.Length];
-			takeCharas_ = new bool[characters_.Length];
-			takeItems_ = new bool[itemData_.Length];
+			LoadTakeData();
 			gameObjects_ = new int[4][][];
 			for (int i = 0; i < gameObjects_.Length; i++) {
 				gameObjects_[i] = new int[0][];
@@ -85,47 +83,224 @@ namespace main
 		// Reads every data table of store 1 into characters_, characterSource_, itemData_ and the rest.
 		void LoadDataTables()
 		{
-			throw new NotImplementedException();
+			RecordStore a = RecordStore.OpenRecordStore(1);
+			JarInflater e = new JarInflater(a.ReadRecord(1));
+			try {
+				string[][] c = ReadTable(e, "character");
+				characterSource_ = c;
+				characters_ = MakeTable(c, f => new Character(f));
+				itemData_ = MakeTable(ReadTable(e, "item"), f => new ItemData(f));
+				lordData_ = MakeTable(ReadTable(e, "lord"), f => new LordData(f));
+				chipModels_ = MakeTable(ReadTable(e, "chipmodel"), f => new ChipModel(f));
+				eventData_ = MakeTable(ReadTable(e, "event"), f => new EventData(f));
+				territoryData_ = MakeTable(ReadTable(e, "territory"), f => new TerritoryData(f));
+				skillData_ = MakeTable(ReadTable(e, "skill"), f => new SkillData(f));
+				motionSetData_ = MakeTable(ReadTable(e, "motionset"), f => new MotionSetData(f));
+				stageData_ = MakeTable(ReadTable(e, "stage"), f => new StageData(f));
+				imperialData_ = MakeTable(ReadTable(e, "imperial"), f => new ImperialData(f));
+				flightData_ = MakeTable(ReadTable(e, "flight"), f => new FlightData(f));
+				equipImageData_ = MakeTable(ReadTable(e, "equipimage"), f => new EquipImageData(f));
+				string[] rows = ReadLines(e, "worldmap");
+				worldMapSource_ = new int[rows.Length][];
+				for (int i = 0; i < rows.Length; i++) {
+					worldMapSource_[i] = GetIntArray(rows[i]);
+				}
+			} finally {
+				e.Close();
+				a.CloseRecordStore();
+			}
 		}
 
-		// Creates every resource set the drawing reads, with blank placeholder art.
+		// The non-empty lines of <name>.txt (UTF-8); none when the archive lacks the file.
+		static string[] ReadLines(JarInflater e, string name)
+		{
+			byte[] b = e.GetData(name + ".txt");
+			string[] s = b == null ? new string[0] : System.Text.Encoding.UTF8.GetString(b).Replace("\r", "").Split('\n');
+			java.util.Vector v = new java.util.Vector();
+			for (int i = 0; i < s.Length; i++) {
+				if (s[i].Length > 0) {
+					v.AddElement(s[i]);
+				}
+			}
+			string[] lines = new string[v.Size()];
+			for (int i = 0; i < lines.Length; i++) {
+				lines[i] = (string)v.ElementAt(i);
+			}
+			return lines;
+		}
+
+		// A table: each line's tab-separated fields at the line's id (field 0); max id + 1 long.
+		static string[][] ReadTable(JarInflater e, string name)
+		{
+			string[] lines = ReadLines(e, name);
+			string[][] f = new string[lines.Length][];
+			int n = 0;
+			for (int i = 0; i < lines.Length; i++) {
+				f[i] = lines[i].Split('\t');
+				n = System.Math.Max(n, JInteger.ParseInt(f[i][0]) + 1);
+			}
+			string[][] t = new string[n][];
+			for (int i = 0; i < f.Length; i++) {
+				t[JInteger.ParseInt(f[i][0])] = f[i];
+			}
+			return t;
+		}
+
+		static T[] MakeTable<T>(string[][] t, Func<string[], T> make)
+		{
+			T[] a = new T[t.Length];
+			for (int i = 0; i < t.Length; i++) {
+				if (t[i] != null) {
+					a[i] = make(t[i]);
+				}
+			}
+			return a;
+		}
+
+		// Creates every resource set the drawing reads, with blank placeholder art: each set gets
+		// its images (named set and index) and sprite sets whose every frame is one 16x16 sprite
+		// on image 0, enough of them for every index the drawing reads.
 		void LoadResources()
 		{
-			throw new NotImplementedException();
+			ResourceManager make(string name, int sebs, int imgs) {
+				Image[] img = new Image[imgs];
+				for (int i = 0; i < imgs; i++) {
+					img[i] = new Image(name + i, 256, 256);
+				}
+				Seb[] seb = new Seb[sebs];
+				for (int i = 0; i < sebs; i++) {
+					int[][][] frames = new int[48][][];
+					for (int f = 0; f < frames.Length; f++) {
+						frames[f] = new int[][] { new int[] { 0, 0, 0, 0, 16, 16, 0, 0, 0, 0 } };
+					}
+					seb[i] = new Seb(frames);
+				}
+				return new ResourceManager(img, seb);
+			}
+			resCom_ = make("com", 64, 2);
+			resGame_ = make("game", 64, 2);
+			resBody_ = make("body", BODY_PARAMS.Length, 200);
+			resHead_ = make("head", 1, 64);
+			resFlag_ = make("flag", 1, 16);
+			resBattle_ = make("battle", 32, 2);
+			resFlight_ = make("flight", 32, 32);
+			resResident_ = make("resident", 16, 64);
+			resGadget_ = make("gadget", 32, 2);
+			resStgObj_ = make("stgobj", 32, 2);
+			resWorld_ = make("world", 64, 2);
+			resChip_ = new ResourceManager[4];
+			for (int i = 0; i < resChip_.Length; i++) {
+				resChip_[i] = make("chip" + i + ".", 128, 2);
+			}
+			resEquipAction_ = new ResourceManager[4];
+			resEquipNormal_ = new ResourceManager[4];
+			for (int i = 0; i < resEquipAction_.Length; i++) {
+				resEquipAction_[i] = make("action" + i + ".", 16, 64);
+				resEquipNormal_[i] = make("normal" + i + ".", 1, 64);
+			}
+			drawHumanCargo = new int[20][];
+			for (int i = 0; i < drawHumanCargo.Length; i++) {
+				drawHumanCargo[i] = new int[4];
+			}
 		}
 
-		// Loads the base village map from record 8 of store 1 into map_, as LoadGame does.
-		void LoadBaseMap()
+		// Loads the base village map from record 8 of store 1 into map_, as LoadGame does, and
+		// brings in the people who live and work in its buildings.
+		public void LoadBaseMap()
 		{
-			throw new NotImplementedException();
+			RemoveAllHumans();
+			RecordStore a = RecordStore.OpenRecordStore(1);
+			JarInflater e = null;
+			try {
+				e = new JarInflater(a.ReadRecord(8));
+				Map.LoadRiverPattern(e.GetData("river.txt"));
+				map_ = new Map();
+				map_.LoadMap(e.GetData("map00.mab"));
+			} finally {
+				if (e != null) {
+					e.Close();
+				}
+				a.CloseRecordStore();
+			}
+			map_.Setup();
+			for (int i = 0; i < map_.buildings_.Size(); i++) {
+				Building b = (Building)map_.buildings_.ElementAt(i);
+				if (b.resident_ == -1) {
+					continue;
+				}
+				Human h = SearchHuman(b.resident_);
+				if (h == null) {
+					h = CreateHuman(0, b.resident_);
+					int[] c = b.mapchip_.GetCenter();
+					h.x_ = c[0];
+					h.y_ = c[1];
+				}
+				if (b.model_.type_ == ChipModel.TYPE_HOUSE) {
+					h.house_ = b;
+				} else {
+					h.workshop_ = b;
+				}
+			}
+			map_.DeserializeFinal();
 		}
 		public static java.util.Random random;
 		public const int FRAME_TIME = 240;
 		public const int TIME_HOUR = 3600;
-		public static string APPLI_VERSION;
-		public static int FLAG_EXPL_BUILD_ROAD;
-		public static int FLAG_REPLACE;
-		public static int CHIP_ADORNMENT;
-		public static int EVENT_EXPL_MAP;
-		public static int WORLDVIEW_W;
-		public static int WORLDVIEW_H;
-		public static int COLOR_COMMAND_BG;
-		public static int COLOR_COMMAND_TEXT;
-		public static int COLOR_SELECT_BG;
-		public static int COLOR_SELECT_TEXT;
-		public static int RESCOM_SEB_LIFE_GAUGE;
-		public static int RESCOM_SEB_EXP_GAUGE;
-		public static int RESCOM_SEB_NUM26;
-		public static int RESCOM_SEB_WNDCORNER;
-		public static int[][] BODY_PARAMS;
-		public static int[][] BODY_SETS;
-		public static int[][] DIRECT1;
-		public static int[][] DIRECT4;
-		public static int[][][] QUEUE_OFFSET;
-		public static int[][] WORLDCHIPINFO;
-		public static int[][] WORLDROAD_TABLE;
-		public static string[] FUKIDASHITEXT;
-		public static int[][] FUKIDASHIPARAM;
+		public static string APPLI_VERSION = "1.0.0";
+		public static int FLAG_EXPL_BUILD_ROAD = 2048;
+		public static int FLAG_REPLACE = 256;
+		public static int CHIP_ADORNMENT = 40;
+		public static int EVENT_EXPL_MAP = 40;
+		public static int WORLDVIEW_W = 240;
+		public static int WORLDVIEW_H = 240;
+		public static int COLOR_COMMAND_BG = Graphics.GetColorOfRGB(64, 128, 64);
+		public static int COLOR_COMMAND_TEXT = Graphics.GetColorOfRGB(255, 255, 255);
+		public static int COLOR_SELECT_BG = Graphics.GetColorOfRGB(255, 160, 32);
+		public static int COLOR_SELECT_TEXT = Graphics.GetColorOfRGB(255, 255, 240);
+		public static int RESCOM_SEB_LIFE_GAUGE = 50;
+		public static int RESCOM_SEB_EXP_GAUGE = 0;
+		public static int RESCOM_SEB_NUM26 = 26;
+		public static int RESCOM_SEB_WNDCORNER = 15;
+		// Body sprite sets by direction 0..3: walk, work, carry (2), then the equipment motions.
+		public static int[][] BODY_SETS = { new int[] { 3, 4, 5, 6 }, new int[] { 7, 8, 9, 10 }, new int[] { 13, 14, 15, 16 }, new int[] { 22, 23, 24, 25 },
+			new int[] { 26, 27, 28, 29 }, new int[] { 30, 31, 32, 33 }, new int[] { 34, 35, 36, 37 }, new int[] { 38, 39, 40, 41 } };
+		// One row per body sprite set: {plain images, ticks per frame, BODY_SETS row or -1, 0, loop}.
+		// The equipment motions (sets 3 and up, and 42..51) hold their last frame.
+		public static int[][] BODY_PARAMS = MakeBodyParams();
+		static int[][] MakeBodyParams()
+		{
+			int[][] p = new int[52][];
+			for (int i = 0; i < p.Length; i++) {
+				p[i] = new int[] { 0, 4, -1, 0, i < 22 ? 1 : 0 };
+			}
+			for (int s = 0; s < BODY_SETS.Length; s++) {
+				for (int d = 0; d < 4; d++) {
+					p[BODY_SETS[s][d]][2] = s;
+				}
+			}
+			return p;
+		}
+		public static int[][] DIRECT1 = { new int[] { 0, -1 }, new int[] { 1, 0 }, new int[] { 0, 1 }, new int[] { -1, 0 } };
+		// Screen steps of the four directions, x in units of 2 px: up-right, down-right, down-left, up-left.
+		public static int[][] DIRECT4 = { new int[] { 1, -1 }, new int[] { 1, 1 }, new int[] { -1, 1 }, new int[] { -1, -1 } };
+		// Queue slots {x, y} in quarter steps for a queue facing DIRECT1 direction 0: each next person
+		// stands 3 further away from the building; the rest share the last slot.
+		public static int[][][] QUEUE_OFFSET = { new int[][] { new int[] { 0, 0 }, new int[] { 0, -3 }, new int[] { 0, -6 }, new int[] { 0, -9 }, new int[] { 0, -12 } } };
+		// [tile] = {land, flags (2 = sea)}: 5..7 land, 8..11 sea bands.
+		public static int[][] WORLDCHIPINFO = {
+			new int[] { 0, 0 }, new int[] { 0, 0 }, new int[] { 0, 0 }, new int[] { 0, 0 }, new int[] { 0, 0 },
+			new int[] { 1, 0 }, new int[] { 1, 0 }, new int[] { 1, 0 },
+			new int[] { 0, 2 }, new int[] { 0, 2 }, new int[] { 0, 2 }, new int[] { 0, 2 } };
+		// Road tile 12 + row for the neighbour masks of its row (up 0x1000, right 0x100, down 0x10, left 1).
+		public static int[][] WORLDROAD_TABLE = {
+			new int[] { 0x1010, 0x1000, 0x0010 }, new int[] { 0x0101, 0x0100, 0x0001 },
+			new int[] { 0x1100 }, new int[] { 0x0110 }, new int[] { 0x0011 }, new int[] { 0x1001 },
+			new int[] { 0x1110 }, new int[] { 0x0111 }, new int[] { 0x1011 }, new int[] { 0x1101 }, new int[] { 0x1111 } };
+		public static string[] FUKIDASHITEXT = { "!", "?", "♪", "…", "Zzz", "♥", "!?", "★", "×", "体力", "体力", "腕力", "腕力", "知力", "知力" };
+		// {animation type, red text}: raises (9, 11, 13) ease up, falls (10, 12, 14) ease down in red.
+		public static int[][] FUKIDASHIPARAM = { new int[] { 1, 1 }, new int[] { 1, 0 }, new int[] { 4, 0 }, new int[] { 0, 0 }, new int[] { 4, 0 },
+			new int[] { 5, 0 }, new int[] { 1, 1 }, new int[] { 5, 0 }, new int[] { 0, 1 }, new int[] { 2, 0 }, new int[] { 3, 1 },
+			new int[] { 2, 0 }, new int[] { 3, 1 }, new int[] { 2, 0 }, new int[] { 3, 1 } };
 		public Property save_;
 		public Property sysSave_;
 		public Property[] defSaveP_;
@@ -235,33 +410,69 @@ namespace main
 		public int[][] worldMapRoadUpdateBegin_tmp;
 		public int[][] updateWorldMarchRoute_tmp;
 		public bool[] getAnimalList_tmp;
-		public static int[] getImageRect_tmp;
-		public static float[] getInscribedCircle_result;
-		public static float[] getCircumscribedCircle_result;
-		public static float[] getEscribedCircle_result;
+		public static int[] getImageRect_tmp = new int[4];
+		public static float[] getInscribedCircle_result = new float[3];
+		public static float[] getCircumscribedCircle_result = new float[3];
+		public static float[] getEscribedCircle_result = new float[3];
 		public void SaveSystem()
 		{
-			throw new NotImplementedException();
+			RecordStore a = RecordStore.OpenRecordStore(0);
+			try {
+				a.WriteRecord(0, new byte[][] { sysSave_.ToByteArray() });
+			} finally {
+				a.CloseRecordStore();
+			}
 		}
+		// The event whose script this is, so that a delayed step finds it again; -1 if none.
 		public int GetDelayId(int[][] script)
 		{
-			throw new NotImplementedException();
+			for (int i = 0; script != null && i < eventData_.Length; i++) {
+				if (eventData_[i] != null && eventData_[i].execsScript_ == script)
+					return i;
+			}
+			return -1;
 		}
 		public void SerializeHumans(ByteArrayOutputStream os, FastVector humans)
 		{
-			throw new NotImplementedException();
+			StreamUtil.WriteInt(os, humans.elementCount);
+			for (int i = 0; i < humans.elementCount; i++) {
+				((Human)humans.elementData[i]).Serialize(os);
+			}
 		}
 		public FastVector DeserializeHumans(ByteArrayInputStream s)
 		{
-			throw new NotImplementedException();
+			FastVector humans = new FastVector();
+			int n = StreamUtil.ReadInt(s);
+			for (int i = 0; i < n; i++) {
+				Human h = new Human(0, -1);
+				h.Deserialize(s);
+				humans.AddElement(h);
+			}
+			return humans;
 		}
 		public int[] DrawSeb(Graphics g, int x, int y, Seb seb, Image[] imgs, int frame, int w1000, int h1000, int maxWidth)
 		{
-			throw new NotImplementedException();
+			return DrawSeb(g, x, y, seb, imgs, frame, w1000, h1000, maxWidth, -1);
 		}
+		// One script line. {1, text}: a message window showing the event's text; {2, text, id}: a
+		// popup message of that id. Other lines do nothing.
 		public SubForm ExecuteScript(int[] scr, bool popup, string args, int[] argi, int[][] script)
 		{
-			throw new NotImplementedException();
+			int id = GetDelayId(script);
+			if (id < 0)
+				return null;
+			string[] texts = eventData_[id].texts_;
+			switch (scr[0]) {
+			case 1:
+				SubForm sub = new SubForm(Replace(texts[scr[1]], args));
+				FormManager.GetInstance().AddForm(sub);
+				return sub;
+			case 2:
+				if (popup)
+					AddPopupMessage(scr[2], Replace(texts[scr[1]], args));
+				break;
+			}
+			return null;
 		}
 	}
 }

@@ -1,30 +1,35 @@
 using System;
-using bririlin.unity.ui;
 using bririlin.unity.util;
-using java.io;
-using java.util;
-using data;
-using game;
-using form;
-using battle;
 
 namespace battle
 {
+	// A fighter of the battle form: its character, direction, flag, back piece, pet and the
+	// scripts it runs, first one first.
 	public class Fighter
 	{
 		public int dir_;
 
 		public int chara_;
 
-		public int flagNo_;
+		public int flagNo_ = -1;
 
-		public int back_;
+		public int back_ = -1;
 
 		public int[] pet_;
 
+		public FastVector scripts_ = new FastVector();
+
+		public Fighter(int chara)
+		{
+			chara_ = chara;
+		}
+
 		public int[] GetFirstScript()
 		{
-			throw new NotImplementedException();
+			if (scripts_.elementCount == 0) {
+				return null;
+			}
+			return (int[])scripts_.elementData[0];
 		}
 	}
 }

@@ -1,19 +1,13 @@
 using System;
-using bririlin.unity.ui;
 using bririlin.unity.util;
-using java.io;
-using java.util;
-using data;
-using game;
-using form;
-using battle;
 
 namespace battle
 {
+	// The battle form: the fighters on the field and the ones popped up.
 	public class FrmAction
 	{
-		public FastVector allFighters_;
+		public FastVector allFighters_ = new FastVector();
 
-		public FastVector pop_;
+		public FastVector pop_ = new FastVector();
 	}
 }

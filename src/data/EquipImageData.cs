@@ -1,17 +1,15 @@
-using System;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using java.io;
-using java.util;
-using data;
-using game;
-using form;
-using battle;
+using java.lang;
 
 namespace data
 {
+	// An equipment image. equipimage.txt: id, y offset when it replaces a head (chimpanOffset).
 	public class EquipImageData
 	{
 		public int chimpanOffset_;
+
+		public EquipImageData(string[] f)
+		{
+			chimpanOffset_ = JInteger.ParseInt(f[1]);
+		}
 	}
 }

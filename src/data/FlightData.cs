@@ -1,17 +1,15 @@
-using System;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using java.io;
-using java.util;
-using data;
-using game;
-using form;
-using battle;
+using java.lang;
 
 namespace data
 {
+	// Something thrown or shot. flight.txt: id, image of resFlight_.
 	public class FlightData
 	{
 		public int image_;
+
+		public FlightData(string[] f)
+		{
+			image_ = JInteger.ParseInt(f[1]);
+		}
 	}
 }

@@ -1,17 +1,17 @@
-using System;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using java.io;
-using java.util;
-using data;
-using game;
-using form;
-using battle;
+using java.lang;
 
 namespace data
 {
+	// An imperial rank. imperial.txt: id, level, title.
 	public class ImperialData
 	{
 		public int level_;
+		public string name_;
+
+		public ImperialData(string[] f)
+		{
+			level_ = JInteger.ParseInt(f[1]);
+			name_ = f[2];
+		}
 	}
 }

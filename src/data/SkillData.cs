@@ -1,30 +1,36 @@
-using System;
-using bririlin.unity.ui;
 using bririlin.unity.util;
 using java.io;
-using java.util;
-using data;
-using game;
-using form;
-using battle;
+using java.lang;
 
 namespace data
 {
-	public class SkillData
+	// A skill. skill.txt: id, name, level at a new game (0 = not learnt).
+	public class SkillData : BaseData
 	{
+		public string name_;
+		public int defLevel_;
+		public int level_;
+
+		public SkillData(string[] f)
+		{
+			id_ = JInteger.ParseInt(f[0]);
+			name_ = f[1];
+			defLevel_ = JInteger.ParseInt(f[2]);
+		}
+
 		public void NewGame()
 		{
-			throw new NotImplementedException();
+			level_ = defLevel_;
 		}
 
 		public void Serialize(ByteArrayOutputStream os)
 		{
-			throw new NotImplementedException();
+			StreamUtil.WriteInt(os, level_);
 		}
 
 		public void Deserialize(ByteArrayInputStream s)
 		{
-			throw new NotImplementedException();
+			level_ = StreamUtil.ReadInt(s);
 		}
 	}
 }

@@ -1,20 +1,24 @@
-using System;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using java.io;
-using java.util;
-using data;
-using game;
-using form;
-using battle;
+using java.lang;
 
 namespace data
 {
-	public class StageData
+	// A battle stage. stage.txt: id, name, state at a new game (0 locked, 1 open, 2 cleared).
+	public class StageData : BaseData
 	{
+		public string name_;
+		public int defState_;
+		public int state_;
+
+		public StageData(string[] f)
+		{
+			id_ = JInteger.ParseInt(f[0]);
+			name_ = f[1];
+			defState_ = JInteger.ParseInt(f[2]);
+		}
+
 		public void NewGame()
 		{
-			throw new NotImplementedException();
+			state_ = defState_;
 		}
 	}
 }

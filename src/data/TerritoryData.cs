@@ -1,30 +1,35 @@
-using System;
-using bririlin.unity.ui;
 using bririlin.unity.util;
 using java.io;
-using java.util;
-using data;
-using game;
-using form;
-using battle;
+using java.lang;
 
 namespace data
 {
+	// A passage or war area. territory.txt: id, timing, state at a new game (0 closed, 1 open).
 	public class TerritoryData : BaseData
 	{
+		public int defState_;
+		public int state_;
+
+		public TerritoryData(string[] f)
+		{
+			id_ = JInteger.ParseInt(f[0]);
+			timing_ = JInteger.ParseInt(f[1]);
+			defState_ = JInteger.ParseInt(f[2]);
+		}
+
 		public void NewGame()
 		{
-			throw new NotImplementedException();
+			state_ = defState_;
 		}
 
 		public void Serialize(ByteArrayOutputStream os)
 		{
-			throw new NotImplementedException();
+			StreamUtil.WriteInt(os, state_);
 		}
 
 		public void Deserialize(ByteArrayInputStream s)
 		{
-			throw new NotImplementedException();
+			state_ = StreamUtil.ReadInt(s);
 		}
 	}
 }

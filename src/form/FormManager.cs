@@ -1,26 +1,32 @@
 using System;
 using bririlin.unity.form;
-using bririlin.unity.ui;
 using bririlin.unity.util;
-using java.io;
-using java.util;
-using data;
-using game;
-using form;
-using battle;
 
 namespace form
 {
+	// The open forms, the last one on top.
 	public class FormManager
 	{
+		static FormManager instance_;
+		public FastVector forms_ = new FastVector();
+
 		public static FormManager GetInstance()
 		{
-			throw new NotImplementedException();
+			if (instance_ == null)
+				instance_ = new FormManager();
+			return instance_;
+		}
+
+		public void AddForm(FormBase form)
+		{
+			forms_.AddElement(form);
 		}
 
 		public FormBase GetTopForm()
 		{
-			throw new NotImplementedException();
+			if (forms_.elementCount == 0)
+				return null;
+			return (FormBase)forms_.elementData[forms_.elementCount - 1];
 		}
 	}
 }

@@ -1,44 +1,45 @@
 using System;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using java.io;
-using java.util;
 using data;
 using game;
-using form;
-using battle;
+using main;
 
 namespace form
 {
+	// The game form: its state, the focused person, the world mode and the zoom.
 	public class FrmGame
 	{
 		public int state_;
-
 		public Human focus_;
+		public bool worldMode_;
+		public int scale_ = 100;
 
+		// A new villager joins and is focused; with quiet set it only appears.
 		public void AppearNewVillager(Character chara)
 		{
-			throw new NotImplementedException();
+			AppearNewVillager(chara, false);
 		}
 
-		public void AppearNewVillager(Character chara, bool b)
+		public void AppearNewVillager(Character chara, bool quiet)
 		{
-			throw new NotImplementedException();
+			chara.village_ = true;
+			Human human = AppData.GetInstance().CreateHuman(0, chara.id_);
+			if (!quiet)
+				focus_ = human;
 		}
 
 		public void ChangeState(int state)
 		{
-			throw new NotImplementedException();
+			state_ = state;
 		}
 
 		public bool CheckWorldMode()
 		{
-			throw new NotImplementedException();
+			return worldMode_;
 		}
 
 		public int GetScale()
 		{
-			throw new NotImplementedException();
+			return scale_;
 		}
 	}
 }

@@ -1,20 +1,13 @@
-using System;
-using bririlin.unity.ui;
 using bririlin.unity.util;
-using java.io;
-using java.util;
-using data;
-using game;
-using form;
-using battle;
 
 namespace form
 {
 	public class MyFormBase
 	{
+		// The localised text of template with arg0 in place of <0>.
 		public static string LT(string template, string arg0)
 		{
-			throw new NotImplementedException();
+			return StringUtil.Replace(template, "<0>", arg0);
 		}
 	}
 }

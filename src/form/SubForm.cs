@@ -1,17 +1,18 @@
 using System;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using java.io;
-using java.util;
-using data;
+using bririlin.unity.form;
 using game;
-using form;
-using battle;
 
 namespace form
 {
-	public class SubForm
+	// A message window opened by an event script; delayEvent_ holds the rest of the script.
+	public class SubForm : FormBase
 	{
+		public string text_;
 		public DelayEvent delayEvent_;
+
+		public SubForm(string text)
+		{
+			text_ = text;
+		}
 	}
 }

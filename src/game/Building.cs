@@ -10,9 +10,13 @@ using battle;
 
 namespace game
 {
+	// A building on the map; mapchip_ is its anchor chip, the far corner of its footprint.
 	public class Building
 	{
 		public Human human_;
+
+		// Character index of the resident as loaded or saved (-1 = none); DeserializeFinal links human_.
+		public int resident_ = -1;
 
 		public int[] stock_;
 
@@ -22,9 +26,12 @@ namespace game
 
 		public MapChip mapchip_;
 
+		// Time left until the building is finished (0 = built).
+		public int construct_;
+
 		public bool IsConstructing()
 		{
-			throw new NotImplementedException();
+			return construct_ > 0;
 		}
 	}
 }

@@ -1,30 +1,29 @@
 using System;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using java.io;
-using java.util;
-using data;
-using game;
-using form;
-using battle;
 
 namespace surface
 {
+	// The game's screen: its width and the width of the side soft keys, set by the start.
 	public class GameView
 	{
+		static GameView instance_;
+		public int gameWidth_ = 240;
+		public int sideSoftWidth_;
+
 		public static GameView GetInstance()
 		{
-			throw new NotImplementedException();
+			if (instance_ == null)
+				instance_ = new GameView();
+			return instance_;
 		}
 
 		public int GetGameWidth()
 		{
-			throw new NotImplementedException();
+			return gameWidth_;
 		}
 
 		public int GetSideSoftWidth()
 		{
-			throw new NotImplementedException();
+			return sideSoftWidth_;
 		}
 	}
 }

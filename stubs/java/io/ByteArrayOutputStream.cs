@@ -1,21 +1,22 @@
-using System;
+using System.IO;
 
 namespace java.io
 {
 	public class ByteArrayOutputStream
 	{
+		internal MemoryStream buf_ = new MemoryStream();
+
 		public ByteArrayOutputStream()
 		{
 		}
 
 		public byte[] ToByteArray()
 		{
-			throw new NotImplementedException();
+			return buf_.ToArray();
 		}
 
 		public void Close()
 		{
-			throw new NotImplementedException();
 		}
 	}
 }

@@ -1,21 +1,25 @@
 using System;
+using System.Globalization;
 
 namespace java.lang
 {
 	public class JInteger
 	{
+		int value_;
+
 		public JInteger(int value)
 		{
+			value_ = value;
 		}
 
 		public int IntValue()
 		{
-			throw new NotImplementedException();
+			return value_;
 		}
 
 		public static int ParseInt(string s)
 		{
-			throw new NotImplementedException();
+			return int.Parse(s, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture);
 		}
 	}
 }

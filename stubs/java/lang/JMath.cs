@@ -1,12 +1,11 @@
-using System;
-
 namespace java.lang
 {
 	public class JMath
 	{
+		// Like Java, int.MinValue stays int.MinValue instead of overflowing.
 		public static int Abs(int v)
 		{
-			throw new NotImplementedException();
+			return v < 0 ? -v : v;
 		}
 	}
 }

@@ -6,12 +6,12 @@ namespace java.lang
 	{
 		public static string ValueOf(int v)
 		{
-			throw new NotImplementedException();
+			return v.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		public static string ValueOf(long v)
 		{
-			throw new NotImplementedException();
+			return v.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 }

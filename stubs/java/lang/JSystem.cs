@@ -6,7 +6,7 @@ namespace java.lang
 	{
 		public static void Arraycopy(object src, int srcPos, object dest, int destPos, int length)
 		{
-			throw new NotImplementedException();
+			Array.Copy((Array)src, srcPos, (Array)dest, destPos, length);
 		}
 	}
 }

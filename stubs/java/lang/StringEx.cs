@@ -6,22 +6,22 @@ namespace java.lang
 	{
 		public static int Length(string s)
 		{
-			throw new NotImplementedException();
+			return s.Length;
 		}
 
 		public static char CharAt(string s, int index)
 		{
-			throw new NotImplementedException();
+			return s[index];
 		}
 
 		public static string SubstringJ(string s, int begin)
 		{
-			throw new NotImplementedException();
+			return s.Substring(begin);
 		}
 
 		public static string SubstringJ(string s, int begin, int end)
 		{
-			throw new NotImplementedException();
+			return s.Substring(begin, end - begin);
 		}
 	}
 }

@@ -1,51 +1,53 @@
-using System;
+using System.Collections.Generic;
 
 namespace java.util
 {
 	public class Vector
 	{
+		List<object> list_ = new List<object>();
+
 		public Vector()
 		{
 		}
 
 		public void AddElement(object o)
 		{
-			throw new NotImplementedException();
+			list_.Add(o);
 		}
 
 		public int Size()
 		{
-			throw new NotImplementedException();
+			return list_.Count;
 		}
 
 		public object ElementAt(int index)
 		{
-			throw new NotImplementedException();
+			return list_[index];
 		}
 
 		public object FirstElement()
 		{
-			throw new NotImplementedException();
+			return list_[0];
 		}
 
 		public void RemoveElementAt(int index)
 		{
-			throw new NotImplementedException();
+			list_.RemoveAt(index);
 		}
 
 		public void RemoveAllElements()
 		{
-			throw new NotImplementedException();
+			list_.Clear();
 		}
 
 		public void InsertElementAt(object o, int index)
 		{
-			throw new NotImplementedException();
+			list_.Insert(index, o);
 		}
 
 		public void SetElementAt(object o, int index)
 		{
-			throw new NotImplementedException();
+			list_[index] = o;
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace bririlin.common.cfg
 {
 	public class Config

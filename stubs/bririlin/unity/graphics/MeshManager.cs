@@ -1,17 +1,26 @@
 using System;
+using bririlin.unity.ui;
 
 namespace bririlin.unity.graphics
 {
+	// Stand-in for the mesh depth of a Graphics: its depth calls are recorded in that Graphics.
 	public class MeshManager
 	{
+		Graphics g_;
+
+		public MeshManager(Graphics g)
+		{
+			g_ = g;
+		}
+
 		public void SetDepth(int depth)
 		{
-			throw new NotImplementedException();
+			g_.Record("SetDepth " + depth);
 		}
 
 		public void SetDepthFront()
 		{
-			throw new NotImplementedException();
+			g_.Record("SetDepthFront");
 		}
 	}
 }

@@ -1,12 +1,11 @@
-using System;
-
 namespace bririlin.unity.io
 {
+	// Stand-in for the network: no request is ever made here, so there is no error text.
 	public class Http
 	{
 		public static string GetErrorText()
 		{
-			throw new NotImplementedException();
+			return null;
 		}
 	}
 }

@@ -6,17 +6,18 @@ namespace bririlin.unity.math
 	{
 		public static float Sqrt(float v)
 		{
-			throw new NotImplementedException();
+			return (float)Math.Sqrt(v);
 		}
 
+		// angle in degrees
 		public static float Sin(int angle)
 		{
-			throw new NotImplementedException();
+			return (float)Math.Sin(angle % 360 * Math.PI / 180);
 		}
 
 		public static float Abs(float v)
 		{
-			throw new NotImplementedException();
+			return v < 0 ? -v : v;
 		}
 	}
 }

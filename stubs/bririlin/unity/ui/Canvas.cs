@@ -2,21 +2,29 @@ using System;
 
 namespace bririlin.unity.ui
 {
+	// Stand-in for the host's canvas input: the soft key labels and the keys pulsed this frame,
+	// set by the caller.
 	public class Canvas
 	{
+		public string softLabelL_ = "";
+
+		public string softLabelR_ = "";
+
+		public int keyPulse_;
+
 		public string GetSoftLabelL()
 		{
-			throw new NotImplementedException();
+			return softLabelL_;
 		}
 
 		public string GetSoftLabelR()
 		{
-			throw new NotImplementedException();
+			return softLabelR_;
 		}
 
 		public bool CheckKeyPulse(int key)
 		{
-			throw new NotImplementedException();
+			return (keyPulse_ & key) != 0;
 		}
 	}
 }

@@ -2,26 +2,29 @@ using System;
 
 namespace bririlin.unity.ui
 {
+	// Stand-in for a font: every character is as wide as the font size, a line as high.
 	public class Font
 	{
+		int size_ = 12;
+
 		public int GetHeight()
 		{
-			throw new NotImplementedException();
+			return size_;
 		}
 
 		public int GetSize()
 		{
-			throw new NotImplementedException();
+			return size_;
 		}
 
 		public void SetSize(int size, bool b)
 		{
-			throw new NotImplementedException();
+			size_ = size;
 		}
 
 		public int StringWidth(string s)
 		{
-			throw new NotImplementedException();
+			return s.Length * size_;
 		}
 	}
 }

@@ -2,16 +2,21 @@ using System;
 
 namespace bririlin.unity.ui
 {
+	// Stand-in for the host's game pad: only its mode, which a caller may set.
 	public class GamePad
 	{
+		static GamePad instance_ = new GamePad();
+
+		public int mode_;
+
 		public static GamePad GetInstance()
 		{
-			throw new NotImplementedException();
+			return instance_;
 		}
 
 		public int GetMode()
 		{
-			throw new NotImplementedException();
+			return mode_;
 		}
 	}
 }

@@ -2,45 +2,73 @@ using System;
 
 namespace bririlin.unity.ui
 {
+	// Stand-in for an image: a blank placeholder of a size, known by its name in the recorded calls.
+	// Its Graphics records what is drawn on it.
 	public class Image
 	{
 		public const int TRANS_MIRROR = 1;
 
 		public const int TRANS_MIRROR_ROT180 = 2;
 
+		public string name_;
+
+		public int width_;
+
+		public int height_;
+
+		public int transparentColor_;
+
+		public bool transparent_;
+
+		Graphics g_;
+
+		public Image(string name, int w, int h)
+		{
+			name_ = name;
+			width_ = w;
+			height_ = h;
+		}
+
 		public static Image CreateImage(int w, int h, Image.Format format, Image.Filter filter)
 		{
-			throw new NotImplementedException();
+			return new Image("image" + w + "x" + h, w, h);
 		}
 
 		public int GetWidth()
 		{
-			throw new NotImplementedException();
+			return width_;
 		}
 
 		public int GetHeight()
 		{
-			throw new NotImplementedException();
+			return height_;
 		}
 
 		public Graphics GetGraphics()
 		{
-			throw new NotImplementedException();
+			if (g_ == null) {
+				g_ = new Graphics();
+			}
+			return g_;
 		}
 
 		public void Dispose()
 		{
-			throw new NotImplementedException();
 		}
 
 		public void SetTransparentColor(int color)
 		{
-			throw new NotImplementedException();
+			transparentColor_ = color;
 		}
 
 		public void SetTransparentEnabled(bool b)
 		{
-			throw new NotImplementedException();
+			transparent_ = b;
+		}
+
+		public override string ToString()
+		{
+			return name_;
 		}
 
 		public enum Format { RGB24 }

@@ -2,60 +2,75 @@ using System;
 
 namespace bririlin.unity.ui
 {
+	// Stand-in for laid-out text: keeps text, size, colour and anchor; drawing records one line
+	// "TextLayout text x,y,w,h,size,AARRGGBB,anchor" in the Graphics. Rendered width is length x size.
 	public class TextLayout
 	{
-		public TextLayout()
-		{
-		}
+		string text_ = "";
+
+		int size_ = 12;
+
+		int color_ = unchecked((int)0xFF000000);
+
+		int anchor_;
+
+		int w_;
+
+		int h_;
 
 		public void SetColor(int color)
 		{
-			throw new NotImplementedException();
+			color_ = color;
 		}
 
 		public void SetFontSize(int size)
 		{
-			throw new NotImplementedException();
+			size_ = size;
 		}
 
 		public void SetText(string text)
 		{
-			throw new NotImplementedException();
+			text_ = text;
 		}
 
 		public string GetText()
 		{
-			throw new NotImplementedException();
+			return text_;
 		}
 
 		public void Flush()
 		{
-			throw new NotImplementedException();
 		}
 
 		public int GetRenderingWidth()
 		{
-			throw new NotImplementedException();
+			return text_.Length * size_;
 		}
 
 		public void SetSize(int w, int h)
 		{
-			throw new NotImplementedException();
+			w_ = w;
+			h_ = h;
 		}
 
 		public void SetAnchor(int anchor)
 		{
-			throw new NotImplementedException();
+			anchor_ = anchor;
 		}
 
 		public void Draw(Graphics g, int x, int y)
 		{
-			throw new NotImplementedException();
+			g.Record("TextLayout " + text_ + " " + x + "," + y + "," + w_ + "," + h_ + "," + size_ + "," + color_.ToString("X8") + "," + anchor_);
 		}
 
 		public static void Draw(Graphics g, string text, int x, int y, int w, int h, int color, int a7, int anchor)
 		{
-			throw new NotImplementedException();
+			TextLayout tl = new TextLayout();
+			tl.SetText(text);
+			tl.SetSize(w, h);
+			tl.SetColor(color);
+			tl.SetAnchor(anchor);
+			tl.Draw(g, x, y);
 		}
 	}
 }

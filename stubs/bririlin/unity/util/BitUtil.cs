@@ -1,27 +1,26 @@
-using System;
-
 namespace bririlin.unity.util
 {
 	public class BitUtil
 	{
 		public static bool Check(int value, int bit)
 		{
-			throw new NotImplementedException();
+			return (value & bit) != 0;
 		}
 
 		public static int On(int value, int bit)
 		{
-			throw new NotImplementedException();
+			return value | bit;
 		}
 
 		public static int Off(int value, int bit)
 		{
-			throw new NotImplementedException();
+			return value & ~bit;
 		}
 
+		// Unpacks {position, size} from the high and low 16 bits.
 		public static short[] Split(int value)
 		{
-			throw new NotImplementedException();
+			return new short[] { (short)(value >> 16), (short)value };
 		}
 	}
 }

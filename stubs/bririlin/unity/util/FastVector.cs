@@ -6,7 +6,7 @@ namespace bririlin.unity.util
 	{
 		public int elementCount;
 
-		public object[] elementData;
+		public object[] elementData = new object[10];
 
 		public FastVector()
 		{
@@ -14,22 +14,30 @@ namespace bririlin.unity.util
 
 		public void AddElement(object o)
 		{
-			throw new NotImplementedException();
+			if (elementCount == elementData.Length) {
+				Array.Resize(ref elementData, elementData.Length * 2);
+			}
+			elementData[elementCount++] = o;
 		}
 
 		public void RemoveElementAt(int index)
 		{
-			throw new NotImplementedException();
+			Array.Copy(elementData, index + 1, elementData, index, elementCount - index - 1);
+			elementData[--elementCount] = null;
 		}
 
 		public void RemoveElement(object o)
 		{
-			throw new NotImplementedException();
+			int i = Array.IndexOf(elementData, o, 0, elementCount);
+			if (i >= 0) {
+				RemoveElementAt(i);
+			}
 		}
 
 		public void RemoveAllElements()
 		{
-			throw new NotImplementedException();
+			Array.Clear(elementData, 0, elementCount);
+			elementCount = 0;
 		}
 	}
 }

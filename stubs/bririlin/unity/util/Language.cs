@@ -1,22 +1,22 @@
-using System;
-
 namespace bririlin.unity.util
 {
+	// The game's text is Japanese and no translation tables ship with it, so the game runs in
+	// Japanese and translating keeps the text as it is.
 	public class Language
 	{
 		public static bool Japanese()
 		{
-			throw new NotImplementedException();
+			return true;
 		}
 
 		public static string TranslateSoftLabel(string s)
 		{
-			throw new NotImplementedException();
+			return s;
 		}
 
 		public static string TranslateText(string s, bool b)
 		{
-			throw new NotImplementedException();
+			return s;
 		}
 	}
 }

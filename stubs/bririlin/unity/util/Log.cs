@@ -6,12 +6,12 @@ namespace bririlin.unity.util
 	{
 		public static void Info(object msg)
 		{
-			throw new NotImplementedException();
+			Console.WriteLine(msg);
 		}
 
 		public static void Info(object msg, object arg)
 		{
-			throw new NotImplementedException();
+			Console.WriteLine(arg == null ? msg : msg + " " + arg);
 		}
 	}
 }

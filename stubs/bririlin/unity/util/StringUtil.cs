@@ -4,29 +4,41 @@ namespace bririlin.unity.util
 {
 	public class StringUtil
 	{
+		// Fills <0>, <1> ... with the comma-separated values of args.
 		public static string Replace(string text, string args)
 		{
-			throw new NotImplementedException();
+			if (args == null) {
+				return text;
+			}
+			string[] a = Split(args, ",");
+			for (int i = 0; i < a.Length; i++) {
+				text = Replace(text, "<" + i + ">", a[i]);
+			}
+			return text;
 		}
 
 		public static string Replace(string text, string from, string to)
 		{
-			throw new NotImplementedException();
+			return text.Replace(from, to ?? "", StringComparison.Ordinal);
 		}
 
 		public static string FormatString(string s, int len)
 		{
-			throw new NotImplementedException();
+			return FormatString(s, len, ' ');
 		}
 
+		// Pads on the left up to len characters.
 		public static string FormatString(string s, int len, char pad)
 		{
-			throw new NotImplementedException();
+			return s.PadLeft(len, pad);
 		}
 
 		public static string[] Split(string s, string sep)
 		{
-			throw new NotImplementedException();
+			if (s.Length == 0) {
+				return new string[0];
+			}
+			return s.Split(sep, StringSplitOptions.None);
 		}
 	}
 }
