@@ -29,6 +29,7 @@ public static class Program
 			game.Human h = (game.Human)ad.allHumans_.elementData[i];
 			Console.WriteLine("  " + h.id_ + " " + ad.characters_[h.characterIndex_].name_ + " type " + h.type_);
 		}
-		Console.WriteLine("Save record " + (1 + ad.currentSaveSlot_) + " of store 0: money " + ad.save_.lngs[0] + ", summary " + ad.sysSave_.ints[6]);
+		byte[] record = bririlin.unity.io.RecordStore.ReadRecord(0, 1 + ad.currentSaveSlot_);
+		Console.WriteLine("Save record " + (1 + ad.currentSaveSlot_) + " of store 0: " + record.Length + " bytes; player " + ad.sysSave_.strs[3 + ad.currentSaveSlot_] + ", money " + ad.sysSave_.strs[5 + ad.currentSaveSlot_] + ", delayed events " + ad.delayEvents_.elementCount);
 	}
 }

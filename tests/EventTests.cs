@@ -4,6 +4,8 @@ using main;
 using data;
 using game;
 using form;
+using surface;
+using bririlin.unity.ui;
 
 // Event scripts (event.txt: 0 message+popup, 1 popup/wait/pause/message, 2 new villager, 3 abort
 // check, 4 no script) and the popup message queue.
@@ -57,6 +59,11 @@ public class EventTests
 		ad.Off(2);
 		Assert.Equal(2, ad.delayEvents_.elementCount);
 		Assert.Null(sub.delayEvent_);
+
+		// Without popup the popup line shows nothing.
+		ad.ClearPopupMessages();
+		ad.ExecuteScript(script, false, null, null, 0);
+		Assert.Equal(0, ad.popupMessages_.elementCount);
 	}
 
 	static Human Newest(AppData ad)
@@ -221,5 +228,43 @@ public class EventTests
 		Assert.Equal(1, ad.popupMessages_.elementCount);
 		ad.ClearPopupMessages();
 		Assert.Equal(0, ad.popupMessages_.elementCount);
+	}
+
+	static string[] Lines(Graphics g, string head)
+	{
+		return g.calls_.FindAll(delegate(string l) { return l.StartsWith(head); }).ToArray();
+	}
+
+	[Fact]
+	public void DrawPopupMessageStacksUpFromBottom()
+	{
+		AppData ad = Fresh();
+		ad.AddPopupMessage(1, "a", 5, 20, 44, 0);
+		ad.AddPopupMessage(2, "b", 6, 20, 44, 0);
+		ad.AddPopupMessage(2, "c", 6, 20, 44, 3);
+		Graphics g = new Graphics();
+		ad.DrawPopupMessage(g, 200);
+		int y = 166 + (bririlin.unity.util.Language.Japanese() ? 0 : 1);
+		string[] t = Lines(g, "TextLayout");
+		Assert.Equal(2, t.Length);
+		Assert.StartsWith("TextLayout b 8," + y + ",", t[0]);
+		Assert.StartsWith("TextLayout a 8," + (y + 19) + ",", t[1]);
+
+		// A narrow screen is drawn scaled at width 240; a key draws only its own.
+		GameView.GetInstance().gameWidth_ = 120;
+		g = new Graphics();
+		ad.DrawPopupMessage(g, 100, 5);
+		GameView.GetInstance().gameWidth_ = 240;
+		Assert.StartsWith("PushMatrix 0.5,0.5,0,0 ", g.calls_[0]);
+		Assert.StartsWith("BeginLocalCoordination 0,200 ", g.calls_[1]);
+		t = Lines(g, "TextLayout");
+		Assert.Single(t);
+		Assert.StartsWith("TextLayout a ", t[0]);
+		Assert.StartsWith("PopMatrix", g.calls_[g.calls_.Count - 1]);
+
+		g = new Graphics();
+		ad.DrawPopupMessage(g, 3, "d", 100);
+		Assert.StartsWith("DrawString2 d,6,85 | c=FF1E1E1E", Lines(g, "DrawString2")[0]);
+		ad.ClearPopupMessages();
 	}
 }
