@@ -539,7 +539,7 @@ namespace main
                         if (type == 1)
                             u = u % 32;
 
-                        g.DrawImage(resEquipAction_[type].img[id], x + s[6], y + s[7], s[2], s[3], s[4], s[5]);
+                        g.DrawImage(resEquipAction_[type].img[id], x + s[6], y + s[7], u, v, s[4], s[5]);
 
                         if (flipmod != 0)
                             g.SetFlipMode(0);

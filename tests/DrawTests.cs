@@ -152,6 +152,10 @@ public class DrawTests : IDisposable
 		int[] pet = { 50, 60, 1, 0, 1 };
 		ad.DrawHuman(g, 100, 100, 0, 0, 0, 0, -1, -1, pet);
 		Assert.Equal("action1.3,34,10,0,0,32,32;body54,30,30,0,0,40,30;action2.7,30,30,0,0,40,30;action0.9,50,50,8,8,16,16", L());
+		// Turned with no head set, the head entry takes its row from headDir.
+		g.calls_.Clear();
+		ad.DrawHuman(g, 100, 100, 2, 0, 1, 0, 2, -1);
+		Assert.StartsWith("action1.3,84,50,0,64,32,32;", L());
 		// A pet that is not of type 3 is left out.
 		g.calls_.Clear();
 		Chara(1, 0, -1, 4);
