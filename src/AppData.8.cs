@@ -76,6 +76,7 @@ namespace main
 			frmGame_ = new FrmGame();
 			frmAction_ = new FrmAction();
 			canvas_ = new Canvas();
+			surface.GameView.GetInstance().gameWidth_ = FRAME_TIME;
 			softLabels_ = new string[0];
 			LoadBaseMap();
 		}

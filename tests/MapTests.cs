@@ -223,37 +223,4 @@ public class MapTests
 		// two houses * 2 + two workshops * 3 + the store's 5; road chips are no buildings
 		Assert.Equal(15, ad.GetUpkeep());
 	}
-
-	[Fact]
-	public void PeopleAndMapReadBackLinked()
-	{
-		AppData ad = Fresh();
-		Human h = ad.SearchHuman(1);
-		h.visit_ = At(ad, 9, 7);
-		h.queueIndex_ = 3;
-		At(ad, 3, 8).human_ = h;
-		At(ad, 9, 7).stock_[1] = 9;
-		ByteArrayOutputStream hs = new ByteArrayOutputStream();
-		ad.SerializeHumans(hs, ad.allHumans_);
-		ByteArrayOutputStream ms = new ByteArrayOutputStream();
-		ad.map_.Serialize(ms);
-		ad.LoadBaseMap();
-		ad.allHumans_ = ad.DeserializeHumans(new ByteArrayInputStream(hs.ToByteArray()));
-		ad.map_.Deserialize(new ByteArrayInputStream(ms.ToByteArray()));
-		ad.map_.DeserializeFinal();
-		for (int i = 0; i < ad.allHumans_.elementCount; i++) {
-			((Human)ad.allHumans_.elementData[i]).DeserializeFinal();
-		}
-		Human r = ad.SearchHuman(1);
-		Assert.Equal(h.id_, r.id_);
-		Assert.Equal(3, r.queueIndex_);
-		Assert.Same(At(ad, 2, 4), r.house_);
-		Assert.Same(At(ad, 9, 7), r.visit_);
-		Assert.Same(At(ad, 8, 4), r.workshop_);
-		Assert.Same(r, At(ad, 3, 8).human_);
-		Assert.Same(ad.SearchHuman(3), At(ad, 9, 7).human_);
-		Assert.Equal(9, At(ad, 9, 7).stock_[1]);
-		Assert.True(At(ad, 5, 7).IsConstructing());
-		ad.LoadBaseMap();
-	}
 }

@@ -6,7 +6,7 @@ namespace surface
 	public class GameView
 	{
 		static GameView instance_;
-		public int gameWidth_ = 240;
+		public int gameWidth_;
 		public int sideSoftWidth_;
 
 		public static GameView GetInstance()
