@@ -1,13 +1,7 @@
-using System;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using java.io;
-using java.util;
 using java.lang;
-using data;
-using game;
-using form;
-using battle;
 using main;
 
 namespace data

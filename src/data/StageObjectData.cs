@@ -1,13 +1,3 @@
-using System;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using java.io;
-using java.util;
-using data;
-using game;
-using form;
-using battle;
-
 namespace data
 {
 	public class StageObjectData : BaseData

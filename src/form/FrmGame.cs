@@ -1,4 +1,3 @@
-using System;
 using data;
 using game;
 using main;

@@ -1,4 +1,3 @@
-using System;
 using bririlin.unity.form;
 using game;
 

@@ -1,4 +1,3 @@
-using System;
 using bririlin.unity.util;
 using java.io;
 using main;

@@ -1,12 +1,6 @@
 using System;
-using bririlin.unity.ui;
 using bririlin.unity.util;
 using java.io;
-using java.util;
-using data;
-using game;
-using form;
-using battle;
 using main;
 
 namespace game

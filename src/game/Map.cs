@@ -1,13 +1,9 @@
 using System;
-using bririlin.unity.ui;
 using bririlin.unity.util;
 using java.io;
 using java.util;
 using java.lang;
 using data;
-using game;
-using form;
-using battle;
 using System.Text;
 using main;
 

@@ -1,13 +1,3 @@
-using System;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using java.io;
-using java.util;
-using data;
-using game;
-using form;
-using battle;
-
 namespace game
 {
 	// A node of a route search over the map chips: flag_ bit 1 = reachable, cost_ = cost so far.

@@ -1,4 +1,3 @@
-using System;
 using bririlin.unity.ui;
 
 namespace bririlin.unity.graphics

@@ -1,4 +1,3 @@
-using System;
 
 namespace bririlin.unity.ui
 {
