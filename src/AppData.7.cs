@@ -548,10 +548,7 @@ namespace main {
 		}
 
 		public bool CheckWorldInside(int xi, int yi) {
-			// Index 0 is checked against the row count and index 1 against the row length. This is
-			// the reverse of the y-before-x order used elsewhere, so it agrees only on a square
-			// map.
-			return 0 <= xi && xi < worldMap_.Length && 0 <= yi && yi< worldMap_[0].Length;
+			return 0 <= xi && xi < worldMap_[0].Length && 0 <= yi && yi< worldMap_.Length;
 		}
 
 		public int GetBattleForceTalker(){

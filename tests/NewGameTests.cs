@@ -208,6 +208,12 @@ public class NewGameTests
 		int h = ad.worldMap_.Length, w = ad.worldMap_[0].Length;
 		Assert.True(ad.CheckWorldInside(0, 0) && ad.CheckWorldInside(h - 1, w - 1));
 		Assert.False(ad.CheckWorldInside(-1, 0) || ad.CheckWorldInside(h, 0) || ad.CheckWorldInside(0, w));
+		// xi is the column and yi the row, also on a map wider than high.
+		int[][][] map = ad.worldMap_;
+		ad.worldMap_ = new int[][][] { new int[5][], new int[5][] };
+		Assert.True(ad.CheckWorldInside(4, 1));
+		Assert.False(ad.CheckWorldInside(1, 4));
+		ad.worldMap_ = map;
 		int[][] cells = { new int[] { 0, 0 }, new int[] { 5, 2 }, new int[] { 2, 7 }, new int[] { 30, 31 } };
 		foreach (int[] c in cells) {
 			int[] iso = (int[])ad.GetIsometric(c[0], c[1], 10, 5).Clone();
