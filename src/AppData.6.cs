@@ -580,7 +580,7 @@ forey += h0;
 
 public void DrawHorizontallScroll(ui.Graphics g,int x,int y,int w,int h, int value,int maximum,int largeChange) {
 if(maximum<largeChange-1) { maximum = largeChange - 1; }
-g.SetColor(ui.Graphics.GetColorOfRGB(59, 194, 228));    g.FillRect(x,   y+1, w-2, 1f);    g.FillRect(x,   y, 1f, h);    g.FillRect(x-1+w-2,   y, 1f, h);    if(maximum<0) maximum = 0;    int bx = x + value * w / (maximum +1);    int bw = largeChange * w / (maximum +1);    if(bx + bw > x+w) bw = (w-bx);    if(bw<=0) return;    g.SetColor(ui.Graphics.GetColorOfRGB(13, 161, 225));    g.FillRect( bx,   y,  bw, h);    g.SetColor(ui.Graphics.GetColorOfRGB(59, 194, 228));     g.FillRect(bx,    y,       1f, 1f);         g.FillRect(bx,    y+h-1,   1f, 1f);     g.FillRect(bx+bw-1,y,       1f, 1f);     g.FillRect(bx+bw-1,y+h-1,   1f, 1f);     
+g.SetColor(ui.Graphics.GetColorOfRGB(59, 194, 228));    g.FillRect(x,   y+1, w-2, 1f);    g.FillRect(x,   y, 1f, h);    g.FillRect(x-1+w-2,   y, 1f, h);    if(maximum<0) maximum = 0;    int bx = x + value * w / (maximum +1);    int bw = largeChange * w / (maximum +1);    if(bx + bw > x+w) bw = (x+w-bx);    if(bw<=0) return;    g.SetColor(ui.Graphics.GetColorOfRGB(13, 161, 225));    g.FillRect( bx,   y,  bw, h);    g.SetColor(ui.Graphics.GetColorOfRGB(59, 194, 228));     g.FillRect(bx,    y,       1f, 1f);         g.FillRect(bx,    y+h-1,   1f, 1f);     g.FillRect(bx+bw-1,y,       1f, 1f);     g.FillRect(bx+bw-1,y+h-1,   1f, 1f);     
 }
 
 public static void Randomize(long seed){

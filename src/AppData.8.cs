@@ -25,7 +25,6 @@ namespace main
 
 		void Start()
 		{
-			random = new java.util.Random();
 			defSaveI_ = new int[64];
 			defSaveI_[41] = -1;
 			defSaveL_ = new long[4];
@@ -77,7 +76,7 @@ namespace main
 			frmAction_ = new FrmAction();
 			canvas_ = new Canvas();
 			surface.GameView.GetInstance().gameWidth_ = FRAME_TIME;
-			softLabels_ = new string[0];
+			softLabels_ = new string[] { "決定", "戻る", "メニュー" };
 			LoadBaseMap();
 		}
 
@@ -244,7 +243,7 @@ namespace main
 			}
 			map_.DeserializeFinal();
 		}
-		public static java.util.Random random;
+		public static java.util.Random random = new java.util.Random();
 		public const int FRAME_TIME = 240;
 		public const int TIME_HOUR = 3600;
 		public static string APPLI_VERSION = "1.0.0";

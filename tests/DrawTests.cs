@@ -414,7 +414,9 @@ public class DrawTests : IDisposable
 			+ "com0,-1,45,24,0,8,8;com0,-1,57,32,0,8,8;com0,-1,47,40,0,8,8;com0,-1,55,40,0,8,2", L());
 		g.calls_.Clear();
 		ad.DrawHorizontallScroll(g, 0, 0, 100, 6, 30, 99, 20);
-		Assert.Equal("30,0,20,6", L("FillRect ", Graphics.GetColorOfRGB(13, 161, 225)));
+		// A thumb past the right end is cut at the right edge, wherever the bar stands.
+		ad.DrawHorizontallScroll(g, 100, 0, 100, 6, 90, 99, 20);
+		Assert.Equal("30,0,20,6;190,0,10,6", L("FillRect ", Graphics.GetColorOfRGB(13, 161, 225)));
 		Put(ad.resCom_, 49, Frames(6));
 		Put(ad.resCom_, 54, Frames(4));
 		Put(ad.resCom_, AppData.RESCOM_SEB_LIFE_GAUGE, Frames(4));
@@ -488,16 +490,13 @@ public class DrawTests : IDisposable
 		Assert.Equal("com0,82,50,0,0,8,8;com0,118,50,8,0,8,8;com0,82,50,16,0,10,8;com0,92,50,16,0,10,8;com0,102,50,16,0,10,8;com0,112,50,16,0,6,8;"
 			+ "com0,100,50,24,0,8,8", L());
 		// The left soft key pushes the label shown on the left, the right one the right; key 16 pushes any.
-		string[] labels = ad.softLabels_;
-		ad.softLabels_ = new[] { "OK", "Back" };
-		ad.canvas_.softLabelL_ = "OK";
-		ad.canvas_.softLabelR_ = "Back";
+		ad.canvas_.softLabelL_ = ad.softLabels_[0];
+		ad.canvas_.softLabelR_ = ad.softLabels_[1];
 		ad.canvas_.keyPulse_ = 2097152;
 		bool[] r = { ad.IsPushSoftLabel(0), ad.IsPushSoftLabel(1), false, false };
 		ad.canvas_.keyPulse_ = 4194304 | 16;
 		r[2] = ad.IsPushSoftLabel(1) && !ad.IsPushSoftLabel(0);
 		r[3] = ad.IsPushSoftLabel(0, 16);
-		ad.softLabels_ = labels;
 		ad.canvas_.keyPulse_ = 0;
 		Assert.Equal(new[] { true, false, true, true }, r);
 	}
