@@ -561,12 +561,12 @@ namespace main {
 			for(int i=0;i<list.Length;i++) {
 				Character chara=characters_[list[i]];
 				int power=chara.GetStatus(4) + chara.GetDurability()/5;
-				if(talker<power) {
-					talker=power;
-					talkerPower=chara.id_;
+				if(talkerPower<power) {
+					talkerPower=power;
+					talker=chara.id_;
 				}
 			}
-			return talkerPower;
+			return talker;
 		}
 		
 		public void WorldMapViewUpdate(){
@@ -619,14 +619,14 @@ namespace main {
 
 		/// <summary>
 		/// This inverts the 10x5 isometric projection. The +1000/+500 bias keeps the integer
-		/// division positive near the origin, and the bias is removed by the -100 after dividing.
+		/// divisions positive near the origin, and the bias is removed by the -50 after dividing.
 		/// </summary>
 		public int[] GetWorldMapLocation(int x,int y)
 		{
 			int xt=x+y*10/5-10+1000;
 			int yt=y-x*5/10+5+500;
-			getWorldMapLocation_tmp[0]=(xt/10-100)/2;
-			getWorldMapLocation_tmp[1]=(yt/5-100)/2;
+			getWorldMapLocation_tmp[0]=xt/10/2-50;
+			getWorldMapLocation_tmp[1]=yt/5/2-50;
 			return getWorldMapLocation_tmp;
 		}
 

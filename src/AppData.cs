@@ -481,7 +481,7 @@ namespace main
 								// record 3 plus the slot. LoadGame must use the same offsets.
 								a.WriteRecord ((auto ? 3 : 1) + currentSaveSlot_, ch); 
 								if (GameDefines.ISSaveOut) {
-										Assets.Scripts.data.MonkeyData.SaveDataToAndroidExternDir (save_.ToByteArray ());
+										Assets.Scripts.data.MonkeyData.SaveDataToAndroidExternDir (ch [0]);
 								}
 								saveLine_ = (31);
 								a.CloseRecordStore ();

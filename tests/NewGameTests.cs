@@ -159,7 +159,11 @@ public class NewGameTests
 		Assert.Equal(2, ad.GetTalker(new int[] { 1, 2, 4 }));
 		ad.characters_[3].durability_ = 100;
 		Assert.Equal(3, ad.GetBattleForceTalker());
-		Assert.Equal(int.MinValue, ad.GetTalker(new int[0]));
+		// Nobody to talk gives character 0; one with no speech and no durability still talks.
+		Assert.Equal(0, ad.GetTalker(new int[0]));
+		ad.characters_[6].status_ = new int[5];
+		ad.characters_[6].durability_ = 0;
+		Assert.Equal(6, ad.GetTalker(new int[] { 6 }));
 		ad.warBattleForce_ = new int[0];
 	}
 
@@ -214,12 +218,11 @@ public class NewGameTests
 		Assert.True(ad.CheckWorldInside(4, 1));
 		Assert.False(ad.CheckWorldInside(1, 4));
 		ad.worldMap_ = map;
-		int[][] cells = { new int[] { 0, 0 }, new int[] { 5, 2 }, new int[] { 2, 7 }, new int[] { 30, 31 } };
+		int[][] cells = { new int[] { 0, 0 }, new int[] { 5, 2 }, new int[] { 2, 7 }, new int[] { 30, 31 }, new int[] { -1, 0 }, new int[] { -3, -2 } };
 		foreach (int[] c in cells) {
 			int[] iso = (int[])ad.GetIsometric(c[0], c[1], 10, 5).Clone();
 			Assert.Equal(c, (int[])ad.GetWorldMapLocation(iso[0] + 10, iso[1] + 5).Clone());
 		}
-		Assert.Equal(-1, ad.GetWorldMapLocation(-25, 5)[0]);
 	}
 
 	[Fact]

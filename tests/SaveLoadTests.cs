@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 using main;
 using data;
@@ -50,8 +52,18 @@ public class SaveLoadTests
 			ad.lordEvents_.AddElement(new JInteger(3));
 			ad.lordEventWait_ = 11;
 			ad.checkScriptIndex_[1] = 0;
-			ad.SaveGame(autos[k]);
-			Assert.NotNull(RecordStore.ReadRecord(0, (autos[k] ? 3 : 1) + 1));
+			// The manual save also goes out to the device, whole.
+			GameDefines.ISSaveOut = !autos[k];
+			try {
+				ad.SaveGame(autos[k]);
+			} finally {
+				GameDefines.ISSaveOut = false;
+			}
+			byte[] record = RecordStore.ReadRecord(0, (autos[k] ? 3 : 1) + 1);
+			Assert.NotNull(record);
+			if (!autos[k]) {
+				Assert.Equal(record, File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "records", "extern.dat")));
+			}
 			Assert.Equal("" + (4321 + k), ad.sysSave_.strs[(autos[k] ? 9 : 5) + 1]);
 			Assert.Equal("Taro", ad.sysSave_.strs[(autos[k] ? 7 : 3) + 1]);
 

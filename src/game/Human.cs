@@ -35,7 +35,7 @@ namespace game
 
 		public int dir_;
 
-		public int headDir_;
+		public int headDir_ = -1;
 
 		public int pickItemNum_;
 
