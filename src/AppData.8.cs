@@ -115,18 +115,7 @@ namespace main
 		static string[] ReadLines(JarInflater e, string name)
 		{
 			byte[] b = e.GetData(name + ".txt");
-			string[] s = b == null ? new string[0] : System.Text.Encoding.UTF8.GetString(b).Replace("\r", "").Split('\n');
-			java.util.Vector v = new java.util.Vector();
-			for (int i = 0; i < s.Length; i++) {
-				if (s[i].Length > 0) {
-					v.AddElement(s[i]);
-				}
-			}
-			string[] lines = new string[v.Size()];
-			for (int i = 0; i < lines.Length; i++) {
-				lines[i] = (string)v.ElementAt(i);
-			}
-			return lines;
+			return b == null ? new string[0] : Map.ReadLines(b);
 		}
 
 		// A table: each line's tab-separated fields at the line's id (field 0); max id + 1 long.

@@ -102,7 +102,7 @@ namespace game
 			}
 		}
 
-		static string[] ReadLines(byte[] data)
+		internal static string[] ReadLines(byte[] data)
 		{
 			return Encoding.UTF8.GetString(data).Replace("\r", "").Split('\n', StringSplitOptions.RemoveEmptyEntries);
 		}
@@ -136,7 +136,7 @@ namespace game
 				mapchips_[y] = new MapChip[w];
 				for (int x = 0; x < w; x++) {
 					int[] c = AppData.GetIntArray(f[x]);
-					mapchips_[y][x] = new MapChip(x, y, models[c[0]], c.Length > 1 ? c[1] : 0, (x - y + h - 1) * 30, (x + y) * 15);
+					mapchips_[y][x] = new MapChip(x, y, models[c[0]], c.Length > 1 ? c[1] : 0, AppData.apdat_.GetIsometricX(x, y) + (h - 1) * 30, AppData.apdat_.GetIsometricY(x, y));
 				}
 			}
 			int types = 0;
