@@ -755,7 +755,7 @@ return tmp;
 }
 
 public static int[] GetImageRect(ui.Image img) {
-getImageRect_tmp = new int[]{0,0,32,32};
+getImageRect_tmp = new int[]{0,0,img.GetWidth(),img.GetHeight()};
 return getImageRect_tmp;
 }
 

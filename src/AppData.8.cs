@@ -75,7 +75,7 @@ namespace main
 			frmGame_ = new FrmGame();
 			frmAction_ = new FrmAction();
 			canvas_ = new Canvas();
-			surface.GameView.GetInstance().gameWidth_ = FRAME_TIME;
+			surface.GameView.GetInstance().gameWidth_ = 240;
 			softLabels_ = new string[] { "決定", "戻る", "メニュー" };
 			LoadBaseMap();
 		}
@@ -148,7 +148,8 @@ namespace main
 
 		// Creates every resource set the drawing reads, with blank placeholder art: each set gets
 		// its images (named set and index) and sprite sets whose every frame is one 16x16 sprite
-		// on image 0, enough of them for every index the drawing reads.
+		// on image 0, enough of them for every index the drawing reads. The body's carry sets
+		// add the marker (layer -10) behind it, where DrawHuman puts the cargo.
 		void LoadResources()
 		{
 			ResourceManager make(string name, int sebs, int imgs) {
@@ -158,9 +159,13 @@ namespace main
 				}
 				Seb[] seb = new Seb[sebs];
 				for (int i = 0; i < sebs; i++) {
+					bool carry = name == "body" && BODY_PARAMS[i][2] == 2;
 					int[][][] frames = new int[48][][];
 					for (int f = 0; f < frames.Length; f++) {
 						frames[f] = new int[][] { new int[] { 0, 0, 0, 0, 16, 16, 0, 0, 0, 0 } };
+						if (carry) {
+							frames[f] = new int[][] { frames[f][0], new int[] { 0, -10, 0, 0, 0, 0, 0, 0, 0, 0 } };
+						}
 					}
 					seb[i] = new Seb(frames);
 				}

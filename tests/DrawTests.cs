@@ -106,17 +106,14 @@ public class DrawTests : IDisposable
 	[Fact]
 	public void DrawHumanCarryingItems()
 	{
-		Chara(0, 0, -1, 0);
-		// Body 16 (carry set, direction 3): back, the marker, front.
-		Put(ad.resBody_, 16, F(S(10, 0, 0, 32, 48, -16, -40), S(-10, 0, 0, 0, 0, 0, 0), S(11, 32, 0, 32, 48, -16, -40)));
-		Put(ad.resGame_, 16, F(S(0, 16, 0, 8, 8, 0, 0)));
-		Put(ad.resGame_, 17, F(S(1, 0, 0, 8, 8, 0, 0)));
+		// The start's character 0 and body 16 (carry set, direction 3): the body, then the marker.
 		Human h = new Human(0, 0);
 		h.pickItemNum_ = 2;
 		h.pickItem_ = new[] { new[] { 1, 1 }, new[] { 3, 1 } };
 		ad.DrawHuman(g, 100, 100, 16, 0, h);
-		// Wood (icon 17) sits left at y 100, iron (icon 16) right at y 98 and is drawn first.
-		Assert.Equal("body10,84,60,0,0,32,48;game0,112,98,16,0,8,8;game1,108,100,0,0,8,8;body11,84,60,32,0,32,48", L());
+		// The head and hair before the marker, then the cargo: wood left at y 100, iron right
+		// at y 98 and drawn first.
+		Assert.Equal("head0,100,100,0,0,16,16;action1.0,100,100,0,0,16,16;game0,112,98,0,0,16,16;game0,108,100,0,0,16,16", L());
 	}
 
 	[Fact]

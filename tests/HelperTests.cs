@@ -250,6 +250,9 @@ public class HelperTests
 		Assert.Equal(9, AppData.Easing2(0, 10, 10, 7, 1));
 		Assert.Equal(1, AppData.Easing2(0, 10, 10, 2, -1));
 		Assert.Equal(10, AppData.Easing2(0, 10, 10, 5, -1));
+		// 100 * (1 - 0.8 * 0.8) is 36 on the way up and on the way down, with no floating-point noise.
+		Assert.Equal(36, AppData.Easing2(0, 100, 10, 1, 1));
+		Assert.Equal(36, AppData.Easing2(0, 100, 10, 9, 1));
 	}
 
 	[Fact]
@@ -297,6 +300,7 @@ public class HelperTests
 		Assert.Equal(new int[] { 20, 20, 0, 0 }, ad.GetContainRect(0, 0, 10, 10, 20, 20, 5, 5));
 		Assert.Equal(new int[] { 72, 98 }, ad.GetEvenlyDivisionArea(0, 100, 10, 2, 3));
 		Assert.Equal(new int[] { 0, 100 }, ad.GetEvenlyDivisionArea(0, 100, 10, 0, 1));
+		Assert.Equal(new int[] { 0, 0, 300, 200 }, AppData.GetImageRect(new bririlin.unity.ui.Image("a", 300, 200)));
 	}
 
 	[Fact]

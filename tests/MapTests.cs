@@ -80,6 +80,7 @@ public class MapTests
 		Assert.Same(other, At(ad, 3, 8).human_);
 		ad.frmGame_.focus_ = other;
 		ad.RemoveHuman(ad.SearchHuman(3));
+		Assert.Null(At(ad, 9, 7).human_);
 		ad.RemoveHuman(null);
 		Assert.Same(other, ad.frmGame_.focus_);
 		Assert.Equal(1, ad.allHumans_.elementCount);

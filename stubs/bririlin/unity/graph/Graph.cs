@@ -24,7 +24,8 @@ namespace bririlin.unity.graph
 			} else {
 				t = Math.Pow(t, 1 - edging);
 			}
-			return v0 + (int)((v1 - v0) * t);
+			// Rounded first, so that floating-point noise (35.99999 for 36) is not cut off.
+			return v0 + (int)Math.Round((v1 - v0) * t, 6);
 		}
 	}
 }
