@@ -3,7 +3,8 @@ using main;
 using data;
 
 // The start: plays the engine's part. It takes the player's and the village's names, starts a new
-// game, saves it to slot 0, loads it back and prints what came back.
+// game, runs event 0 (closing its window as the OK key would, then stepping frames until nothing
+// waits), saves the game to slot 0, loads it back and prints what came back.
 public static class Program
 {
 	public static void Main(string[] args)
@@ -12,6 +13,15 @@ public static class Program
 		ad.save_.strs[0] = args.Length > 0 ? args[0] : "Player";
 		ad.save_.strs[1] = args.Length > 1 ? args[1] : "Village";
 		ad.NewData();
+		form.SubForm window = ad.ExecEvent(0);
+		Console.WriteLine("Event 0 window: " + window.text_);
+		form.FormManager.GetInstance().CloseForm(window);
+		while (ad.delayEvents_.elementCount > 0) {
+			ad.UpdateDelayEvents();
+		}
+		for (int i = 0; i < ad.popupMessages_.elementCount; i++) {
+			Console.WriteLine("Event 0 popup: " + ((bririlin.unity.ui.TextLayout)((object[])ad.popupMessages_.elementData[i])[0]).GetText());
+		}
 		ad.currentSaveSlot_ = 0;
 		ad.SaveGame();
 		ad.LoadGame(0);

@@ -449,24 +449,47 @@ namespace main
 			return DrawSeb(g, x, y, seb, imgs, frame, w1000, h1000, maxWidth, -1);
 		}
 		// One script line. {1, text}: a message window showing the event's text; {2, text, id}: a
-		// popup message of that id. Other lines do nothing.
+		// popup message of that id, held back in popupScriptBuffer_ when popups may not show now.
+		// A line run without an event shows args. Other lines do nothing.
 		public SubForm ExecuteScript(int[] scr, bool popup, string args, int[] argi, int[][] script)
 		{
 			int id = GetDelayId(script);
-			if (id < 0)
+			if (scr[0] != 1 && scr[0] != 2)
 				return null;
-			string[] texts = eventData_[id].texts_;
-			switch (scr[0]) {
-			case 1:
-				SubForm sub = new SubForm(Replace(texts[scr[1]], args));
+			string text = id < 0 ? args : Replace(eventData_[id].texts_[scr[1]], args);
+			if (scr[0] == 1) {
+				SubForm sub = new SubForm(text);
 				FormManager.GetInstance().AddForm(sub);
 				return sub;
-			case 2:
-				if (popup)
-					AddPopupMessage(scr[2], Replace(texts[scr[1]], args));
-				break;
 			}
+			if (popup)
+				AddPopupMessage(scr[2], text);
+			else
+				AddPopupScriptBuffer(scr, scr[2], text);
 			return null;
+		}
+		// One frame of the delayed scripts: every wait counts down, and a step whose wait has run
+		// out leaves delayEvents_ and goes on where it stopped.
+		public void UpdateDelayEvents()
+		{
+			FastVector due = new FastVector();
+			for (int i = 0; i < delayEvents_.elementCount; i++) {
+				DelayEvent de = (DelayEvent)delayEvents_.elementData[i];
+				if (--de.wait_ <= 0)
+					due.AddElement(de);
+			}
+			for (int i = 0; i < due.elementCount; i++) {
+				delayEvents_.RemoveElement(due.elementData[i]);
+				ResumeDelayEvent((DelayEvent)due.elementData[i]);
+			}
+		}
+		// Runs the rest of an event's script from the step's line; a step of no event (id -1) has
+		// nothing to run.
+		public SubForm ResumeDelayEvent(DelayEvent de)
+		{
+			if (de == null || de.id_ < 0)
+				return null;
+			return ExecuteScript(eventData_[de.id_].execsScript_, true, de.args_, de.argi_, de.line_);
 		}
 	}
 }

@@ -60,10 +60,30 @@ public class EventTests
 		Assert.Equal(2, ad.delayEvents_.elementCount);
 		Assert.Null(sub.delayEvent_);
 
-		// Without popup the popup line shows nothing.
+		// Without popup the popup line is held back in the buffer as {line, id, text}.
 		ad.ClearPopupMessages();
+		int n = ad.popupScriptBuffer_.elementCount;
 		ad.ExecuteScript(script, false, null, null, 0);
 		Assert.Equal(0, ad.popupMessages_.elementCount);
+		object[] held = (object[])ad.popupScriptBuffer_.elementData[n];
+		Assert.Same(script[0], held[0]);
+		Assert.Equal(1, ((java.lang.JInteger)held[1]).IntValue());
+		Assert.Equal(ad.Replace(ad.eventData_[1].texts_[0], ad.save_.strs[0]), held[2]);
+		ad.popupScriptBuffer_.RemoveAllElements();
+
+		// The wait counts down a frame at a time; at its end the script goes on to the pause,
+		// which queues itself again.
+		ad.delayEvents_.RemoveAllElements();
+		ad.ExecEvent(1);
+		de = LastDelay(ad);
+		for (int f = 0; f < 59; f++)
+			ad.UpdateDelayEvents();
+		Assert.Same(de, LastDelay(ad));
+		ad.UpdateDelayEvents();
+		Assert.Equal(1, ad.delayEvents_.elementCount);
+		de = LastDelay(ad);
+		Assert.Equal(new int[] { 1, 2, 200 }, new int[] { de.id_, de.line_, de.wait_ });
+		ad.ClearPopupMessages();
 	}
 
 	static Human Newest(AppData ad)
@@ -136,6 +156,21 @@ public class EventTests
 		Assert.Equal(new int[] { 0, 1, 0 }, new int[] { sub.delayEvent_.id_, sub.delayEvent_.line_, sub.delayEvent_.wait_ });
 		Assert.Equal(0, ad.popupMessages_.elementCount);
 		Assert.Equal(0, ad.delayEvents_.elementCount);
+
+		// Closing the window takes it off the stack and runs the rest: the popup arrives.
+		FormManager.GetInstance().CloseForm(sub);
+		Assert.False(ad.IsTopForm(sub));
+		Assert.Equal(1, ad.popupMessages_.elementCount);
+		Assert.Equal("太郎さんが村長になりました", ((TextLayout)((object[])ad.popupMessages_.elementData[0])[0]).GetText());
+
+		// A line run without an event shows its arguments.
+		sub = ad.ExecuteScript(new int[] { 1, 0 }, true, "x", null);
+		Assert.Equal("x", sub.text_);
+		Assert.True(ad.IsTopForm(sub));
+		FormManager.GetInstance().CloseForm(sub);
+		Assert.Null(ad.ExecuteScript(new int[] { 2, 0, 3 }, true, "y", null));
+		Assert.Equal("y", ((TextLayout)((object[])ad.popupMessages_.elementData[1])[0]).GetText());
+		ad.ClearPopupMessages();
 	}
 
 	[Fact]
@@ -146,6 +181,14 @@ public class EventTests
 		DelayEvent de = LastDelay(ad);
 		Assert.Equal(new int[] { 3, 0, 30 }, new int[] { de.id_, de.line_, de.wait_ });
 		Assert.Equal("a", de.args_);
+
+		// A script that is no event's is queued with id -1 and leaves with nothing run.
+		ad.delayEvents_.RemoveAllElements();
+		ad.AddDelayScript(new int[][] { new int[] { 1, 0 } }, "a", null, 1);
+		object top = FormManager.GetInstance().GetTopForm();
+		ad.UpdateDelayEvents();
+		Assert.Equal(0, ad.delayEvents_.elementCount);
+		Assert.Same(top, FormManager.GetInstance().GetTopForm());
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 using bririlin.unity.form;
 using bririlin.unity.util;
+using main;
 
 namespace form
 {
@@ -19,6 +20,14 @@ namespace form
 		public void AddForm(FormBase form)
 		{
 			forms_.AddElement(form);
+		}
+
+		// Takes the form off the stack; a message window's script goes on with its rest.
+		public void CloseForm(FormBase form)
+		{
+			forms_.RemoveElement(form);
+			if (form is SubForm)
+				AppData.GetInstance().ResumeDelayEvent(((SubForm)form).delayEvent_);
 		}
 
 		public FormBase GetTopForm()
