@@ -149,7 +149,7 @@ namespace main
 		// Creates every resource set the drawing reads, with blank placeholder art: each set gets
 		// its images (named set and index) and sprite sets whose every frame is one 16x16 sprite
 		// on image 0, enough of them for every index the drawing reads. The body's carry sets
-		// add the marker (layer -10) behind it, where DrawHuman puts the cargo.
+		// add the marker (layer -10) after it, where DrawHuman puts the cargo.
 		void LoadResources()
 		{
 			ResourceManager make(string name, int sebs, int imgs) {
@@ -162,10 +162,8 @@ namespace main
 					bool carry = name == "body" && BODY_PARAMS[i][2] == 2;
 					int[][][] frames = new int[48][][];
 					for (int f = 0; f < frames.Length; f++) {
-						frames[f] = new int[][] { new int[] { 0, 0, 0, 0, 16, 16, 0, 0, 0, 0 } };
-						if (carry) {
-							frames[f] = new int[][] { frames[f][0], new int[] { 0, -10, 0, 0, 0, 0, 0, 0, 0, 0 } };
-						}
+						int[] sprite = new int[] { 0, 0, 0, 0, 16, 16, 0, 0, 0, 0 };
+						frames[f] = carry ? new int[][] { sprite, new int[] { 0, -10, 0, 0, 0, 0, 0, 0, 0, 0 } } : new int[][] { sprite };
 					}
 					seb[i] = new Seb(frames);
 				}
@@ -453,9 +451,9 @@ namespace main
 		// A line run without an event shows args. Other lines do nothing.
 		public SubForm ExecuteScript(int[] scr, bool popup, string args, int[] argi, int[][] script)
 		{
-			int id = GetDelayId(script);
 			if (scr[0] != 1 && scr[0] != 2)
 				return null;
+			int id = GetDelayId(script);
 			string text = id < 0 ? args : Replace(eventData_[id].texts_[scr[1]], args);
 			if (scr[0] == 1) {
 				SubForm sub = new SubForm(text);
@@ -469,18 +467,20 @@ namespace main
 			return null;
 		}
 		// One frame of the delayed scripts: every wait counts down, and a step whose wait has run
-		// out leaves delayEvents_ and goes on where it stopped.
+		// out leaves delayEvents_ and goes on where it stopped. Steps that a resume queues go to
+		// the end of the list and wait for the next frame.
 		public void UpdateDelayEvents()
 		{
-			FastVector due = new FastVector();
-			for (int i = 0; i < delayEvents_.elementCount; i++) {
+			int n = delayEvents_.elementCount;
+			for (int i = 0; i < n; ) {
 				DelayEvent de = (DelayEvent)delayEvents_.elementData[i];
-				if (--de.wait_ <= 0)
-					due.AddElement(de);
-			}
-			for (int i = 0; i < due.elementCount; i++) {
-				delayEvents_.RemoveElement(due.elementData[i]);
-				ResumeDelayEvent((DelayEvent)due.elementData[i]);
+				if (--de.wait_ > 0) {
+					i++;
+					continue;
+				}
+				delayEvents_.RemoveElementAt(i);
+				n--;
+				ResumeDelayEvent(de);
 			}
 		}
 		// Runs the rest of an event's script from the step's line; a step of no event (id -1) has
