@@ -447,12 +447,20 @@ namespace main
                         if (chara.CheckBackArms())
                         {
                             if (dir == 0 || dir == 2)
+                            {
+                                if (flagChimp)
+                                    g.PopClip();
                                 continue;
+                            }
                         }
                         else
                         {
                             if (dir == 1 || dir == 3)
+                            {
+                                if (flagChimp)
+                                    g.PopClip();
                                 continue;
+                            }
                         }
                     }
 
@@ -671,6 +679,7 @@ namespace main
                 // Narrow screens are scaled down so the layout is computed at width FRAME_TIME.
                 g.PushMatrix(Matrix.ScaleTemporary((float)width / FRAME_TIME, (float)width / FRAME_TIME, 0, 0));
                 g.BeginLocalCoordination(ref left, ref bottom);
+                bottom2 = bottom;
                 width = FRAME_TIME;
                 modify = true;
             }

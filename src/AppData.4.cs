@@ -84,7 +84,7 @@ public partial class AppData
             case Map.OBJ_HUMAN:
                 dat = (Human)allHumans_.elementData[obj[1]];
                 if(dat.hideCount_ > 0)
-                    continue;
+                    break;
                 MapChip mc = dat.GetMapChip();
                 if(save_.ints[2] == 1 && mc.GetModelType() == ChipModel.TYPE_ROAD)
                 {

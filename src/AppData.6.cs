@@ -317,11 +317,6 @@ g.DrawImage (img, x+data[6], y+data[7], data[2], data[3], w, h);
 }
 }
 
-int rx = x+data[6]+w;
-if(drawSeb_tmp[0]<rx){drawSeb_tmp[0]=rx;}
-int ry = y+data[7]+h;
-if(drawSeb_tmp[1]<ry){drawSeb_tmp[1]=ry;}
-
 int tx = x+data[6];
 int ty = y+data[7];
 if(seb_count==0){

@@ -335,7 +335,7 @@ namespace main {
 			// tiles or they would point at the wrong cells.
 			for(int i=0;i<lordData_.Length;i++) {
 				LordData lord=lordData_ [i];
-				if(lord.position_==null || lord.position_.Length==0) {
+				if(lord==null || lord.position_==null || lord.position_.Length==0) {
 					continue;
 				}
 				lord.position_[0]+=offX;
@@ -429,7 +429,7 @@ namespace main {
 			ArrayInit (worldMapRoad_, -1);
 			for(int i=0;i<lordData_.Length;i++) {
 				LordData lord=lordData_ [i];
-				if(lord.state_==2 && lord.position_.Length > 0 && lord.autoConnect_) {
+				if(lord!=null && lord.state_==2 && lord.position_.Length > 0 && lord.autoConnect_) {
 					WorldMapRoadUpdateBegin (lord.position_ [0], lord.position_ [1]);
 				}
 			}
@@ -478,12 +478,12 @@ namespace main {
 
 		internal void WorldMapRoadUpdateBegin(int xi,int yi)
 		{
-			if(worldMapRoadUpdateBegin_tmp == null) {
+			if(worldMapRoadUpdateBegin_tmp == null || worldMapRoadUpdateBegin_tmp.Length != worldMapRoad_.Length || worldMapRoadUpdateBegin_tmp [0].Length != worldMapRoad_ [0].Length) {
 				worldMapRoadUpdateBegin_tmp = JTool.MakeArray<int[][]> (new int[]{worldMapRoad_.Length, worldMapRoad_ [0].Length});
 			}
 			int[][] checkTable=worldMapRoadUpdateBegin_tmp;
-			// The scratch table is shared and reused; -1 marks an unvisited cell. A grid expansion
-			// does not resize it after its first allocation.
+			// The scratch table is shared and reused; -1 marks an unvisited cell. It is made anew
+			// when the grid has changed size.
 			ArrayInit (checkTable, -1);
 
 			Vector lordList=new Vector();
@@ -639,6 +639,10 @@ namespace main {
 		{
 			worldMapMarchRoute_=new int[lordData_.Length][][];
 			for(int i=0;i<lordData_.Length;i++) {
+				if(lordData_ [i]==null) {
+					worldMapMarchRoute_[i]=new int[0][];
+					continue;
+				}
 				UpdateWorldMarchRoute (lordData_ [i]);
 			}
 		}
@@ -654,7 +658,7 @@ namespace main {
 				return;
 			}
 
-			if(updateWorldMarchRoute_tmp == null) {
+			if(updateWorldMarchRoute_tmp == null || updateWorldMarchRoute_tmp.Length != worldMap_.Length || updateWorldMarchRoute_tmp [0].Length != worldMap_ [0].Length) {
 				updateWorldMarchRoute_tmp = JTool.MakeArray<int[][]> (new int[]{worldMap_.Length,worldMap_ [0].Length});
 			}
 			ArrayInit (updateWorldMarchRoute_tmp, -1);
@@ -735,7 +739,7 @@ namespace main {
 		public int GetConquestTotal(){
 			int conquestTotal=0;
 			for(int i=0;i<apdat_.lordData_.Length;++i){
-				if(apdat_.lordData_[i].type_==1 && apdat_.lordData_[i].state_==2){
+				if(apdat_.lordData_[i]!=null && apdat_.lordData_[i].type_==1 && apdat_.lordData_[i].state_==2){
 					++conquestTotal;
 				}
 			}
@@ -745,7 +749,9 @@ namespace main {
 		public void UpdateLordSoldierRatio(){
 			for(int i=0;i<lordData_.Length;i++) {
 				LordData lord=apdat_.lordData_[i];
-				lord.UpdateSoldierRatio();
+				if(lord!=null) {
+					lord.UpdateSoldierRatio();
+				}
 			}
 		}
 

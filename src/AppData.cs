@@ -217,10 +217,8 @@ namespace main
 						}
 						for (int r = 0; r < lordData_.Length; r++) {
 								data.LordData s = lordData_ [r];
-								if (s.position_.Length > 0 && s.autoConnect_) {
+								if (s != null && s.position_.Length > 0 && s.autoConnect_) {
 										// position_[1] is the row and position_[0] the column.
-										// Unlike the loop above, this loop does not skip null
-										// lords.
 										worldMapLord_ [s.position_ [1]] [s.position_ [0]] = r;
 								}
 						}

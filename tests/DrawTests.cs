@@ -158,6 +158,14 @@ public class DrawTests : IDisposable
 		Chara(1, 0, -1, 4);
 		ad.DrawHuman(g, 100, 100, 0, 0, 0, 0, -1, -1, pet);
 		Assert.Empty(g.calls_);
+		// A clipped arms entry in a skipped direction column still lets go of its clip.
+		g.calls_.Clear();
+		Character a = Chara(0, 0, -1, 0, 3, 0, 2);
+		a.renderInfo_[3][0] |= 1;
+		a.armsType_ = 1;
+		Put(ad.resBody_, 0, F(S(0, 64, 64, 32, 32, 0, 0)));
+		ad.DrawHuman(g, 100, 100, 0, 0, 0, 0, -1, -1);
+		Assert.Equal("ClipRect 100,112,32,20;PopClip", L(""));
 	}
 
 	[Fact]
@@ -375,6 +383,8 @@ public class DrawTests : IDisposable
 		Assert.Equal(new[] { 1, 2, 10, 10 }, ad.DrawSeb(g, 0, 0, a, img, 0, 500, 1000));
 		Assert.Equal(new[] { 1, 2, 20, 10 }, ad.DrawSeb(null, 0, 0, a, img, 0, 1000, 1000));
 		Assert.Equal(new[] { 3, 4, 0, 0 }, ad.DrawSeb(g, 3, 4, a, img, 0, 0, 1000));
+		// Two sprites: the leftmost and topmost offsets with the largest size.
+		Assert.Equal(new[] { 1, 2, 20, 10 }, ad.DrawSeb(null, 0, 0, new Seb(new[] { F(S(0, 0, 0, 20, 10, 1, 2), S(0, 0, 0, 5, 5, 30, 4)) }), img, 0, 1000, 1000));
 		ad.DrawSebU(g, 0, 0, b, img, 0, 2);
 		ad.DrawSebU(g, 0, 0, b, img, 0, 0, 1);
 		ad.DrawSebV(g, 0, 0, b, img, 0, 3);

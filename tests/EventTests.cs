@@ -302,7 +302,7 @@ public class EventTests
 		Assert.StartsWith("BeginLocalCoordination 0,200 ", g.calls_[1]);
 		t = Lines(g, "TextLayout");
 		Assert.Single(t);
-		Assert.StartsWith("TextLayout a ", t[0]);
+		Assert.StartsWith("TextLayout a 8," + (y + 19) + ",", t[0]);
 		Assert.StartsWith("PopMatrix", g.calls_[g.calls_.Count - 1]);
 
 		g = new Graphics();

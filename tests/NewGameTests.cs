@@ -112,6 +112,14 @@ public class NewGameTests
 		Assert.Empty(ad.worldMapMarchRoute_[3]);
 		Assert.Empty(ad.worldMapMarchRoute_[5]);
 		Assert.True(ad.worldMapView_[2] >= AppData.WORLDVIEW_W && ad.worldMapView_[3] >= AppData.WORLDVIEW_H);
+		// A view reaching further left grows the grid; roads and routes are traced again on it.
+		ad.worldMapView_[0] -= 400;
+		ad.worldMapView_[2] += 400;
+		ad.WorldMapExpand();
+		ad.WorldMapRoadUpdate();
+		Assert.True(ad.worldMap_[0].Length > w);
+		Assert.Equal(new int[] { 13, 13, -1 }, new int[] { Road(ad, 4, 4), Road(ad, 5, 4), Road(ad, 7, 4) });
+		Assert.Equal(new int[][] { At(ad, 3, 4), At(ad, 4, 4), At(ad, 5, 4), At(ad, 6, 4) }, ad.worldMapMarchRoute_[2]);
 	}
 
 	[Fact]

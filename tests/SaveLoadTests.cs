@@ -139,6 +139,19 @@ public class SaveLoadTests
 		ad.SaveGame(false);
 		ad.LoadGame(0, false);
 		Assert.Equal(15, At(ad, 9, 7).stock_[0]);
+		// A gap in the lord table is passed over: the game starts, saves and loads.
+		LordData[] lords = ad.lordData_;
+		ad.lordData_ = new LordData[lords.Length + 1];
+		Array.Copy(lords, ad.lordData_, lords.Length);
+		try {
+			NewGame();
+			ad.SaveGame(false);
+			ad.LoadGame(0, false);
+			Assert.Empty(ad.worldMapMarchRoute_[lords.Length]);
+			Assert.Equal(1, ad.GetConquestTotal());
+		} finally {
+			ad.lordData_ = lords;
+		}
 	}
 
 	[Fact]
