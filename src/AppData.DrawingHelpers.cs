@@ -6,7 +6,7 @@ public partial class AppData {
 
 /// <summary>
 /// The layout is the count from StreamUtil.WriteInt, then one byte per flag (1 or 0).
-/// SbyteArrayToBoolean must read the same layout.
+/// ByteArrayToBoolean must read the same layout.
 /// </summary>
 public byte[] BooleanToByteArray(bool[] bools) {
 java.io.ByteArrayOutputStream bos = new java.io.ByteArrayOutputStream();
@@ -18,15 +18,15 @@ byte[] src = bos.ToByteArray();
 bos.Close();
 return src;
 }
-public bool[] SbyteArrayToBoolean(byte[] src){
-return SbyteArrayToBoolean(src,-1);
+public bool[] ByteArrayToBoolean(byte[] src){
+return ByteArrayToBoolean(src,-1);
 }
 /// <summary>
 /// The stored count is read first, and size -1 means use it. Extra slots beyond the stored count
 /// stay false; a smaller size leaves the remaining bytes unread. Any byte other than 1 reads as
 /// false.
 /// </summary>
-public bool[] SbyteArrayToBoolean(byte[] src,int size) {
+public bool[] ByteArrayToBoolean(byte[] src,int size) {
 java.io.ByteArrayInputStream bis = new java.io.ByteArrayInputStream(src);
 int size0 = util.StreamUtil.ReadInt(bis);
 if(size==-1){size=size0;}
@@ -47,14 +47,14 @@ byte[] src = bos.ToByteArray();
 bos.Close();
 return src;
 }
-public int[] SbyteArrayToInt(byte[] src){
-return SbyteArrayToInt(src,-1);
+public int[] ByteArrayToInt(byte[] src){
+return ByteArrayToInt(src,-1);
 }
 /// <summary>
-/// Same rules as SbyteArrayToBoolean: -1 takes the stored count, missing entries stay 0 and surplus
+/// Same rules as ByteArrayToBoolean: -1 takes the stored count, missing entries stay 0 and surplus
 /// entries are not read.
 /// </summary>
-public int[] SbyteArrayToInt(byte[] src,int size) {
+public int[] ByteArrayToInt(byte[] src,int size) {
 java.io.ByteArrayInputStream bis = new java.io.ByteArrayInputStream(src);
 int size0 = util.StreamUtil.ReadInt(bis);
 if(size==-1){size=size0;}
@@ -573,7 +573,7 @@ forey += h0;
 }
 }
 
-public void DrawHorizontallScroll(ui.Graphics g,int x,int y,int w,int h, int value,int maximum,int largeChange) {
+public void DrawHorizontalScroll(ui.Graphics g,int x,int y,int w,int h, int value,int maximum,int largeChange) {
 if(maximum<largeChange-1) { maximum = largeChange - 1; }
 g.SetColor(ui.Graphics.GetColorOfRGB(59, 194, 228));    g.FillRect(x,   y+1, w-2, 1f);    g.FillRect(x,   y, 1f, h);    g.FillRect(x-1+w-2,   y, 1f, h);    if(maximum<0) maximum = 0;    int bx = x + value * w / (maximum +1);    int bw = largeChange * w / (maximum +1);    if(bx + bw > x+w) bw = (x+w-bx);    if(bw<=0) return;    g.SetColor(ui.Graphics.GetColorOfRGB(13, 161, 225));    g.FillRect( bx,   y,  bw, h);    g.SetColor(ui.Graphics.GetColorOfRGB(59, 194, 228));     g.FillRect(bx,    y,       1f, 1f);         g.FillRect(bx,    y+h-1,   1f, 1f);     g.FillRect(bx+bw-1,y,       1f, 1f);     g.FillRect(bx+bw-1,y+h-1,   1f, 1f);     
 }
@@ -629,31 +629,31 @@ public int[] GetCellCenter(int xi,int yi){
 return GetCellCenter(xi,yi,0,0);
 }
 /// <summary>
-/// Rough inverse of TransormIsometricView; odd isoX loses a pixel to integer division. Iso (10,5)
+/// Rough inverse of TransformIsometricView; odd isoX loses a pixel to integer division. Iso (10,5)
 /// gives top (20,0), which maps back to (10,5).
 /// </summary>
-public int TransormTopViewX(int isoX,int isoY){
+public int TransformTopViewX(int isoX,int isoY){
 return isoX + isoY*2;
 }
-public int TransormTopViewY(int isoX,int isoY) {
+public int TransformTopViewY(int isoX,int isoY) {
 return isoY - isoX/2;
 }
-public int[] TransormTopView(int isoX,int isoY){
-transormTopView_tmp[0] = TransormTopViewX(isoX,isoY);
-transormTopView_tmp[1] = TransormTopViewY(isoX,isoY);
-return transormTopView_tmp;
+public int[] TransformTopView(int isoX,int isoY){
+transformTopView_tmp[0] = TransformTopViewX(isoX,isoY);
+transformTopView_tmp[1] = TransformTopViewY(isoX,isoY);
+return transformTopView_tmp;
 }
 
-public int TransormIsometricViewX(int topX,int topY){
+public int TransformIsometricViewX(int topX,int topY){
 return topX/2 - topY;
 }
-public int TransormIsometricViewY(int topX,int topY) {
+public int TransformIsometricViewY(int topX,int topY) {
 return (topY + topX/2)/2;
 }
-public int[] TransormIsometricView(int topX,int topY){
-transormIsometricView_tmp[0] = TransormIsometricViewX(topX,topY);
-transormIsometricView_tmp[1] = TransormIsometricViewY(topX,topY);
-return transormIsometricView_tmp;
+public int[] TransformIsometricView(int topX,int topY){
+transformIsometricView_tmp[0] = TransformIsometricViewX(topX,topY);
+transformIsometricView_tmp[1] = TransformIsometricViewY(topX,topY);
+return transformIsometricView_tmp;
 }
 
 

@@ -114,7 +114,7 @@ namespace main {
 			}
 		}
 
-		public void DrawLifegGauge(Graphics g,int x,int y, int w,int value,int max){
+		public void DrawLifeGauge(Graphics g,int x,int y, int w,int value,int max){
 
 			if(max<=0) {
 				value=1;

@@ -547,7 +547,7 @@ namespace main
 			int[][] evadeMap = mc2.GetEvadeMap();
 			if (evadeMap != null)
 			{
-				int[] mc2Offset = mc2.GeteRelationalOffset();
+				int[] mc2Offset = mc2.GetRelationalOffset();
 				int offsetW = mc2Offset[0] * 3;
 				int offsetH = mc2Offset[1] * 3;
 				
@@ -1121,7 +1121,7 @@ namespace main
 				InsertGameObject(3, 2, -1, y * 100 + info[1], model.seb_, frame, x, y, 0, info[0], 0);
 			}
 			
-			Zsort(3);
+			ZSort(3);
 			
 			int size = gameObjectSize_[3];
 			int[][] objects = gameObjects_[3];

@@ -392,8 +392,8 @@ namespace main
 		public int[] getBRectSeb_tmp = new int[4];
 		public int[] getCellCenter_tmp = new int[2];
 		public int[] getIsometricView_tmp = new int[2];
-		public int[] transormTopView_tmp = new int[2];
-		public int[] transormIsometricView_tmp = new int[2];
+		public int[] transformTopView_tmp = new int[2];
+		public int[] transformIsometricView_tmp = new int[2];
 		public int[] getDrawChipModelPosition_tmp = new int[2];
 		public int[] getOrderPosition_tmp = new int[3];
 		public int[] getOrderNodePosition_tmp = new int[3];

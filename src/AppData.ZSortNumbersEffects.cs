@@ -486,14 +486,14 @@ public partial class AppData
     /**
      * オブジェクトを並び替える。
      */
-    public void Zsort(int zlist)
+    public void ZSort(int zlist)
     {
-        Zsort(zlist, true);
+        ZSort(zlist, true);
     }
     /**
      * オブジェクトを並び替える。
      */
-    public void Zsort(int zlist, bool quick) {
+    public void ZSort(int zlist, bool quick) {
         
         if(gameObjectSize_[zlist] <= 0) {
             return;

@@ -201,7 +201,7 @@ public class DrawTests : IDisposable
 		for (int i = 0; i < 150; i++) {
 			ad.InsertGameObject(1, 4, i, i * 37 % 50, 0, 0, 0, 0);
 		}
-		ad.Zsort(1);
+		ad.ZSort(1);
 		int sum = 0;
 		for (int i = 0; i < 150; i++) {
 			Assert.True(i == 0 || ad.gameObjects_[1][i - 1][2] <= ad.gameObjects_[1][i][2]);
@@ -212,7 +212,7 @@ public class DrawTests : IDisposable
 		foreach (int d in new[] { 3, 1, 2, 1 }) {
 			ad.InsertGameObject(1, 4, ad.gameObjectSize_[1], d, 0, 0, 0, 0);
 		}
-		ad.Zsort(1, false);
+		ad.ZSort(1, false);
 		int[][] o = ad.gameObjects_[1];
 		Assert.Equal(new[] { 1, 3, 2, 0 }, new[] { o[0][1], o[1][1], o[2][1], o[3][1] });
 	}
@@ -420,9 +420,9 @@ public class DrawTests : IDisposable
 		Assert.Equal("com0,0,0,0,0,8,8;com0,0,102,8,0,8,8;com0,0,2,16,0,8,40;com0,0,42,16,0,8,40;com0,0,82,16,0,8,20;"
 			+ "com0,-1,45,24,0,8,8;com0,-1,57,32,0,8,8;com0,-1,47,40,0,8,8;com0,-1,55,40,0,8,2", L());
 		g.calls_.Clear();
-		ad.DrawHorizontallScroll(g, 0, 0, 100, 6, 30, 99, 20);
+		ad.DrawHorizontalScroll(g, 0, 0, 100, 6, 30, 99, 20);
 		// A thumb past the right end is cut at the right edge, wherever the bar stands.
-		ad.DrawHorizontallScroll(g, 100, 0, 100, 6, 90, 99, 20);
+		ad.DrawHorizontalScroll(g, 100, 0, 100, 6, 90, 99, 20);
 		Assert.Equal("30,0,20,6;190,0,10,6", L("FillRect ", Graphics.GetColorOfRGB(13, 161, 225)));
 		Put(ad.resCom_, 49, Frames(6));
 		Put(ad.resCom_, 54, Frames(4));
@@ -430,7 +430,7 @@ public class DrawTests : IDisposable
 		Seb s = Put(ad.resCom_, 53, F(S(0, 0, 0, 4, 8, 0, 0)), F(S(0, 4, 0, 6, 8, 0, 0)), F(S(0, 10, 0, 8, 8, 0, 0)), F(S(0, 18, 0, 8, 8, 0, 0)));
 		// The fills: 3 of 10 over 100 px, mirrored, alone, half of 20, and between caps of 4 and 6.
 		Assert.Equal(new[] { "2,1,30,8,32", "72,2,30,8,24", "2,2,30,8,24", "2,1,10,8,24", "4,1,15,8,18" },
-			new[] { Last(() => ad.DrawRankingGauge(g, 0, 0, 104, 3, 10, 1)), Last(() => ad.DrawSoldierGauge(g, 0, 0, -104, 3, 10)), Last(() => ad.DrawSoldierGauge(g, 0, 0, 104, 3, 10, false)), Last(() => ad.DrawLifegGauge(g, 0, 0, 24, 5, 10)), Last(() => ad.DrawGauge(g, 0, 0, 40, 1, 2, s)) });
+			new[] { Last(() => ad.DrawRankingGauge(g, 0, 0, 104, 3, 10, 1)), Last(() => ad.DrawSoldierGauge(g, 0, 0, -104, 3, 10)), Last(() => ad.DrawSoldierGauge(g, 0, 0, 104, 3, 10, false)), Last(() => ad.DrawLifeGauge(g, 0, 0, 24, 5, 10)), Last(() => ad.DrawGauge(g, 0, 0, 40, 1, 2, s)) });
 		g.calls_.Clear();
 		int green = Graphics.GetColorOfRGB(0x40, 0xff, 0x80);
 		ad.DrawMeter(g, 10, 20, 35, 100, 10, false, Graphics.RIGHT);

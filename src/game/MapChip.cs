@@ -77,7 +77,7 @@ namespace game
 		}
 
 		// The chip's place in its building's footprint, in tiles from the footprint's first corner.
-		public int[] GeteRelationalOffset()
+		public int[] GetRelationalOffset()
 		{
 			return new int[] { xi_ - parent_.xi_ + model_.GetWidthNum(frame_) - 1, yi_ - parent_.yi_ + model_.GetHeightNum(frame_) - 1 };
 		}
