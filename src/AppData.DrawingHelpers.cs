@@ -112,9 +112,9 @@ title = title2 + java.lang.StringEx.SubstringJ(title,c);
 }
 }
 
-// The window is centred in a FRAME_TIME by FRAME_TIME area, and top moves it down.
-int w = FRAME_TIME;
-int h = FRAME_TIME;
+// The window is centred in a GAME_WIDTH by GAME_WIDTH area, and top moves it down.
+int w = GAME_WIDTH;
+int h = GAME_WIDTH;
 int x = (w-width  )/2;
 int y = (h-height )/2 + top;
 

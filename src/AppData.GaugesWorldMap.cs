@@ -571,8 +571,8 @@ namespace main {
 		
 		public void WorldMapViewUpdate(){
 
-			int right=int.MaxValue;
-			int left=int.MinValue;
+			int left=int.MaxValue;
+			int right=int.MinValue;
 			int top=int.MaxValue;
 			int bottom=int.MinValue;
 			for(int yi=0;yi<worldMap_.Length;yi++) {
@@ -587,27 +587,27 @@ namespace main {
 					}
 						
 					int[] iso=GetIsometric(xi,yi, 10,5);
-					if(iso[0]<right) {
-						right=iso[0];
+					if(iso[0]<left) {
+						left=iso[0];
 					}
 					if(iso[1]<top) {
 						top=iso[1];
 					}
-					if(left<iso[0]+20) {
-						left=iso[0]+20;
+					if(right<iso[0]+20) {
+						right=iso[0]+20;
 					}
 					if(bottom<iso[1]+10) {
 						bottom=iso[1]+10;
 					}
 				}
 			}
-			right-=CHIP_ADORNMENT;
-			left+=EVENT_EXPL_MAP;
+			left-=WORLDVIEW_MARGIN_LEFT;
+			right+=WORLDVIEW_MARGIN_RIGHT;
 			top-=80;
 			bottom+=60;
-			worldMapView_[0]=right;
+			worldMapView_[0]=left;
 			worldMapView_[1]=top;
-			worldMapView_[2]=left-right;
+			worldMapView_[2]=right-left;
 			worldMapView_[3]=bottom-top;
 			if(worldMapView_[2]<WORLDVIEW_W) {
 				worldMapView_[2]=WORLDVIEW_W;

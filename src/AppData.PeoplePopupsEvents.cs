@@ -674,13 +674,13 @@ namespace main
 
             bool modify = false;
             // ジオラマモード 開始
-            if (width < FRAME_TIME)
+            if (width < GAME_WIDTH)
             {
-                // Narrow screens are scaled down so the layout is computed at width FRAME_TIME.
-                g.PushMatrix(Matrix.ScaleTemporary((float)width / FRAME_TIME, (float)width / FRAME_TIME, 0, 0));
+                // Narrow screens are scaled down so the layout is computed at width GAME_WIDTH.
+                g.PushMatrix(Matrix.ScaleTemporary((float)width / GAME_WIDTH, (float)width / GAME_WIDTH, 0, 0));
                 g.BeginLocalCoordination(ref left, ref bottom);
                 bottom2 = bottom;
-                width = FRAME_TIME;
+                width = GAME_WIDTH;
                 modify = true;
             }
 
@@ -726,7 +726,7 @@ namespace main
             int key_side_w = view.GetSideSoftWidth();
             if (frmGame_.CheckWorldMode())
                 key_side_w = 0;
-            int right = ClampMin(view.GetGameWidth(), FRAME_TIME + key_side_w);
+            int right = ClampMin(view.GetGameWidth(), GAME_WIDTH + key_side_w);
 
 
             if (GamePad.GetInstance().GetMode() == 2)

@@ -181,9 +181,9 @@ namespace main
 			sysSave_.strs[11] += "[" + APPLI_VERSION + "]" + log;
 			// The log keeps only its newest characters. When it grows past the limit, the oldest
 			// text is cut from the front.
-			if (StringEx.Length(sysSave_.strs[11]) > FLAG_EXPL_BUILD_ROAD)
+			if (StringEx.Length(sysSave_.strs[11]) > ERROR_LOG_MAX)
 			{
-				sysSave_.strs[11] = StringEx.SubstringJ(sysSave_.strs[11], StringEx.Length(sysSave_.strs[11]) - FLAG_EXPL_BUILD_ROAD);
+				sysSave_.strs[11] = StringEx.SubstringJ(sysSave_.strs[11], StringEx.Length(sysSave_.strs[11]) - ERROR_LOG_MAX);
 			}
 			// A failure while saving is ignored so that logging an error cannot raise a second
 			// error.

@@ -75,7 +75,7 @@ namespace main
 			frmGame_ = new FrmGame();
 			frmAction_ = new FrmAction();
 			canvas_ = new Canvas();
-			surface.GameView.GetInstance().gameWidth_ = 240;
+			surface.GameView.GetInstance().gameWidth_ = GAME_WIDTH;
 			softLabels_ = new string[] { "決定", "戻る", "メニュー" };
 			LoadBaseMap();
 		}
@@ -237,12 +237,13 @@ namespace main
 		}
 		public static java.util.Random random = new java.util.Random();
 		public const int FRAME_TIME = 240;
+		public const int GAME_WIDTH = 240;
 		public const int TIME_HOUR = 3600;
 		public static string APPLI_VERSION = "1.0.0";
-		public static int FLAG_EXPL_BUILD_ROAD = 2048;
+		public static int ERROR_LOG_MAX = 2048;
 		public static int FLAG_REPLACE = 256;
-		public static int CHIP_ADORNMENT = 40;
-		public static int EVENT_EXPL_MAP = 40;
+		public static int WORLDVIEW_MARGIN_LEFT = 40;
+		public static int WORLDVIEW_MARGIN_RIGHT = 40;
 		public static int WORLDVIEW_W = 240;
 		public static int WORLDVIEW_H = 240;
 		public static int COLOR_COMMAND_BG = Graphics.GetColorOfRGB(64, 128, 64);

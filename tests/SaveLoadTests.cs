@@ -169,10 +169,10 @@ public class SaveLoadTests
 		Assert.False(ad.takeChips_[0] || ad.takeCharas_[0]);
 
 		ad.sysSave_.strs[11] = "";
-		ad.AddErrorLog(new string('a', AppData.FLAG_EXPL_BUILD_ROAD));
+		ad.AddErrorLog(new string('a', AppData.ERROR_LOG_MAX));
 		ad.AddErrorLog("last");
 		string log = ad.sysSave_.strs[11];
-		Assert.Equal(AppData.FLAG_EXPL_BUILD_ROAD, log.Length);
+		Assert.Equal(AppData.ERROR_LOG_MAX, log.Length);
 		Assert.EndsWith("]last", log);
 		Property saved = new Property(null, new int[0], new long[0], new string[0], new byte[0][]);
 		saved.Load(RecordStore.ReadRecord(0, 0));
