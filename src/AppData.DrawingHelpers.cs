@@ -131,7 +131,7 @@ g.FillRect(x -1+1, y -1-1+1, width , 19f);
 DrawSeb(g,x +1, y, resCom_.seb[57], resCom_.img, 0 , 1000 , 1000 , width -2, -1);
 
 g.SetColor(246,255,242);
-g.DrawString(title, center,y+2, 0x02 | 0x00 );
+g.DrawString(title, center,y+2, ui.Graphics.HCENTER | ui.Graphics.TOP );
 
 // The title bar takes 18 px, so a height of 18 or less draws the title only.
 y += 18;
@@ -169,11 +169,11 @@ return;
 }
 g.SetColor(244, 245, 241);
 g.FillRect(BoxX1, BoxY1 , w ,h);
-g.SetColor(201, 195, (  9));
+g.SetColor(201, 195, 9);
 g.DrawRect2(BoxX1, BoxY1 , w ,h);
 g.SetColor(239, 242, 213);
 g.DrawRect2(BoxX1 +1,BoxY1 +1,w -2,h -2);
-g.SetColor(222, 224, (  9));
+g.SetColor(222, 224, 9);
 g.DrawRect2(BoxX1 +2,BoxY1 +2,w -4,h -4);
 
 resCom_.seb[RESCOM_SEB_WNDCORNER].DrawFrame(g,BoxX1,BoxY1,resCom_.img,head+0 ,-1);
@@ -262,7 +262,7 @@ g.FillRect(cx,cy,cw,ch);
 /// </summary>
 public bool IsTopForm(bririlin.unity.form.FormBase formBase) {
 var manager = form.FormManager.GetInstance();
-return (object)formBase == (object)manager.GetTopForm();
+return formBase == manager.GetTopForm();
 }
 public int[] DrawSeb(ui.Graphics g,int x,int y,ui.Seb seb,ui.Image[] imgs,int frame,int w1000,int h1000){
 return DrawSeb(g,x,y,seb,imgs,frame,w1000,h1000,-1,-1);
@@ -459,27 +459,27 @@ return val;
 }
 
 public static int ClampMin(int val,int min){
-if(val<min){return (min);}
+if(val<min){return min;}
 return val;
 }
 public static int ClampMax(int val,int max){
-if(val>max){return (max);}
+if(val>max){return max;}
 return val;
 }
 public static long ClampMin(long val,long min){
-if(val<min){return (min);}
+if(val<min){return min;}
 return val;
 }
 public static long ClampMax(long val,long max){
-if(val>max){return (max);}
+if(val>max){return max;}
 return val;
 }
 public static float ClampMin(float val,float min){
-if(val<min){return (min);}
+if(val<min){return min;}
 return val;
 }
 public static float ClampMax(float val,float max){
-if(val>max){return (max);}
+if(val>max){return max;}
 return val;
 }
 
@@ -499,19 +499,19 @@ if (minus) {
 value = -value;
 }
 string src = "" + value;
-string cnt = "";
+string result = "";
 int mod = 0;
-for (int i = ((src).Length) - 1; i >= 0; i--) {
+for (int i = src.Length - 1; i >= 0; i--) {
 if (mod > 0 && (mod % 3) == 0) {
-cnt = ',' + cnt;
+result = ',' + result;
 }
-cnt = (src)[i] + (cnt);
+result = src[i] + result;
 mod++;
 }
 if (minus) {
-cnt = "-" + cnt;
+result = "-" + result;
 }
-return cnt;
+return result;
 }
 
 /// <summary>
@@ -826,7 +826,7 @@ public int GetSeasonHour(){
 return GetSeasonHour(save_.ints[6]+1,GetTime());
 }
 public int GetSeasonHour(int month,int time) {
-return GetSeasonTime(month,time)/3600;
+return GetSeasonTime(month,time)/TIME_HOUR;
 }
 
 

@@ -165,8 +165,7 @@ namespace main {
 				valueW = value * (w-bgLeftW-bgRightW) / max;
 			}
 
-			ResourceManager mg;
-			mg=seb.GetManager();
+			ResourceManager mg=seb.GetManager();
 			seb.DrawFrame(g, x,y, mg.img,bgLeftFrame,-1);
 			seb.DrawFrame(g, x+w-bgRightW,y, mg.img,bgRightFrame,-1);
 			if((w-bgLeftW-bgRightW) >0) {

@@ -543,18 +543,6 @@ namespace main {
 		public int[] DrawCommand(Graphics g, string str, int x, int y, int w, int anchor, bool active, bool cursor, FormBase form, int frame) {
 			Font font = g.GetFont(null);
 			int oy = font.GetHeight();
-			int tx = x;
-			int ty = y;
-			if((anchor & 2) != 0) {
-				tx += w / 2;
-			} else if((anchor & 4) != 0) {
-				tx += w;
-			}
-			if((anchor & 32) != 0) {
-				ty += oy / 2;
-			} else if((anchor & 64) != 0) {
-				ty += oy;
-			}
 			int color = g.GetColor();
 			if(active) {
 				g.SetColor(COLOR_COMMAND_BG);
@@ -565,8 +553,8 @@ namespace main {
 			}
 			g.SetColor(color);
 			// With no vertical anchor bit set, 32 is added before layout.
-			if((anchor & (32 | 64)) == 0) {
-				anchor |= 32;
+			if((anchor & (Graphics.VCENTER | Graphics.BOTTOM)) == 0) {
+				anchor |= Graphics.VCENTER;
 			}
 			TextLayout.Draw(g, str, x, y, w, 12, color, 0, anchor);
 			if(cursor && IsTopForm(form)) {
@@ -720,18 +708,6 @@ namespace main {
 		public int[] DrawSelect(Graphics g, string str, int x, int y, int w, int anchor, bool active, bool cursor, FormBase form, int frame, bool shadow) {
 			Font font = g.GetFont(null);
 			int oy = font.GetHeight();
-			int tx = x;
-			int ty = y;
-			if((anchor & 2) != 0) {
-				tx += w / 2;
-			} else if((anchor & 4) != 0) {
-				tx += w;
-			}
-			if((anchor & 32) != 0) {
-				ty += oy / 2;
-			} else if((anchor & 64) != 0) {
-				ty += oy;
-			}
 			int color = g.GetColor();
 			if(active) {
 				g.SetColor(COLOR_SELECT_BG);
@@ -741,8 +717,8 @@ namespace main {
 				}
 			}
 			g.SetColor(color);
-			if((anchor & (32 | 64)) == 0) {
-				anchor |= 32;
+			if((anchor & (Graphics.VCENTER | Graphics.BOTTOM)) == 0) {
+				anchor |= Graphics.VCENTER;
 			}
 			TextLayout.Draw(g, str, x, y, w, 12, color, 0, anchor);
 			if(cursor && IsTopForm(form)) {
@@ -756,8 +732,7 @@ namespace main {
 		}
 
 		public int GetMainBGM() {
-			int bgmId = 1;
-			return bgmId;
+			return 1;
 		}
 		/**
 		 * 記録全てに１引数を加算
@@ -911,17 +886,17 @@ namespace main {
 			int[] p = aPoint[0];
 			bool xGreater = x <= p[0];
 			bool yGreater = y <= p[1];
-			bool tmp;
-			bool check;
+			bool nextXGreater;
+			bool nextYGreater;
 			int[] point;
 			// Running i up to Length and taking i % Length closes the polygon with the edge from
 			// the last vertex back to the first. aPoint needs at least one vertex.
 			for(int i = 1; i < aPoint.Length + 1; i++) {
 				point = aPoint[i % aPoint.Length];
-				tmp = x <= point[0];
-				check = y <= point[1];
-				if(yGreater != check) {
-					if(xGreater == tmp) {
+				nextXGreater = x <= point[0];
+				nextYGreater = y <= point[1];
+				if(yGreater != nextYGreater) {
+					if(xGreater == nextXGreater) {
 						if(xGreater) {
 							count += !yGreater ? 1 : -1;
 						}
@@ -935,8 +910,8 @@ namespace main {
 					}
 				}
 				p = point;
-				xGreater = tmp;
-				yGreater = check;
+				xGreater = nextXGreater;
+				yGreater = nextYGreater;
 			}
 			return (0 != count);
 		}
@@ -1023,11 +998,10 @@ namespace main {
 			if(fukidashiId >= FUKIDASHITEXT.Length) {
 				return;
 			}
-			int type = FUKIDASHIPARAM[fukidashiId][0];
 			int drawY = GetFukidashiY(y, fukidashiId, time);
-			string font = FUKIDASHITEXT[fukidashiId];
+			string text = FUKIDASHITEXT[fukidashiId];
 			int color = g.GetColor();
-			Balloon balloon = new Balloon(font, -15972869);
+			Balloon balloon = new Balloon(text, -15972869);
 			if(FUKIDASHIPARAM[fukidashiId][1] == 1) {
 				balloon.TextColor = -51144;
 			}
@@ -1053,7 +1027,6 @@ namespace main {
 			if(fukidashiId >= FUKIDASHITEXT.Length) {
 				return;
 			}
-			int type = FUKIDASHIPARAM[fukidashiId][0];
 			int drawY = GetFukidashiY(y, fukidashiId, time);
 			resCom_.DrawSeb(g, x, drawY, 14, fukidashiId);
 		}

@@ -110,11 +110,10 @@ namespace main
 
             int chara = human.chara_;
 
-            int i = 0;
             if (human.flagNo_ != -1)
             {
                 int[][] spary = resBody_.seb[sebId].GetSprites(frame);
-                for (i = 0; i < spary.Length; i++)
+                for (int i = 0; i < spary.Length; i++)
                 {
                     if (spary[i][1] != 100)
                         continue;
@@ -143,7 +142,7 @@ namespace main
             if (human.back_ != -1)
             {
                 int[][] spary = resBody_.seb[sebId].GetSprites(frame);
-                for (i = 0; i < spary.Length; i++)
+                for (int i = 0; i < spary.Length; i++)
                 {
                     if (spary[i][1] != 100)
                         continue;
@@ -160,7 +159,7 @@ namespace main
                     // The back image index comes from dat[1] of sheet 21's sprite, and the cell
                     // from sheet 20. Both are drawn behind the body.
                     dat = resBattle_.seb[21].GetSprite(human.back_, 0);
-                    Image img = (Image)resBattle_.img[dat[1]];
+                    Image img = resBattle_.img[dat[1]];
                     dat = resBattle_.seb[20].GetSprite(fadr, 0);
                     g.DrawImage(img, x2 + dat[6] - sx * 32, y2 + dat[7] - sy * 32, (!flip) ? dat[2] : (dat[2] + 64) % 128, dat[3], dat[4], dat[5]);
                     break;
@@ -286,7 +285,7 @@ namespace main
                     DrawRenderInfo(g, x + px, y + py, u, v, s[4], s[5], img, dat, 3);
                 }
                 else if (cno < 30)
-                    g.DrawImage((Image)sebImg[cno], x + px, y + py, u, v, s[4], s[5]);
+                    g.DrawImage(sebImg[cno], x + px, y + py, u, v, s[4], s[5]);
                 else if (cno < 50)
                 {
                     if (cno == 31)
@@ -306,7 +305,7 @@ namespace main
                         }
                     }
                     else if (cno == 36)
-                        g.DrawImage((Image)sebImg[cno], x + px, y + py, u, v, s[4], s[5]);
+                        g.DrawImage(sebImg[cno], x + px, y + py, u, v, s[4], s[5]);
                     else if (cno == 37)
                     {
                         ItemData idat = apdat_.itemData_[dat.equip_[0]];
@@ -362,7 +361,7 @@ namespace main
                         DrawHuman(g, pet[0], pet[1], pet[2], pet[3], pet[4]);
                 }
                 else if (AppData.BODY_PARAMS[sebId][0] == 1)
-                    g.DrawImage((Image)sebImg[cno], x + px, y + py, u, v, s[4], s[5]);
+                    g.DrawImage(sebImg[cno], x + px, y + py, u, v, s[4], s[5]);
                 else
                 {
                     int bodyType = cno - 50;
@@ -381,7 +380,7 @@ namespace main
                             val = dat.body_[4];
 
                         if (val != -1)
-                            g.DrawImage((Image)sebImg[50 + val], x + px, y + py, u, v, s[4], s[5]);
+                            g.DrawImage(sebImg[50 + val], x + px, y + py, u, v, s[4], s[5]);
                         else
                         {
                             DrawRenderInfo(g, x + px, y + py, u, v, s[4], s[5], null, dat, 5, false);
@@ -414,10 +413,10 @@ namespace main
                 // flags in bits 0-7. For example, 0x01002A03 gives type 1, id 42 and flags 3.
                 int type = renderInfo[j] >> 24 & 0xff;
                 int id = renderInfo[j] >> 8 & 0xffff;
-                int fulg = renderInfo[j] & 0xff;
+                int flags = renderInfo[j] & 0xff;
 
                 int y2 = y;
-                bool flagChimp = ((fulg & 1) != 0) && renderType == 3;
+                bool flagChimp = ((flags & 1) != 0) && renderType == 3;
 
                 // Flag bit 0 on render type 3 clips the drawing to a 32x20 box starting 12 px
                 // down.
@@ -435,8 +434,8 @@ namespace main
                         u = u % 32;
                     if (renderType == 3 && chara.Check(AppData.FLAG_REPLACE) && chara.renderId_[renderType][j] != -1)
                     {
-                        EquipImageData equipImageData_2 = equipImageData_[chara.renderId_[renderType][j]];
-                        y2 += equipImageData_2.chimpanOffset_;
+                        EquipImageData equipImage = equipImageData_[chara.renderId_[renderType][j]];
+                        y2 += equipImage.chimpanOffset_;
                     }
 
                     // Arms of type 1 keep one direction per 64 px column. Back arms skip columns 0
@@ -488,7 +487,6 @@ namespace main
             {
                 int type = renderInfo[j] >> 24 & 0xff;
                 int id = renderInfo[j] >> 8 & 0xffff;
-                int fulg = renderInfo[j] & 0xff;
 
                 if (type == 100)
                     continue;
@@ -591,7 +589,7 @@ namespace main
                 if (flipmod != 0)
                     g.SetFlipMode(flipmod);
 
-                g.DrawImage((Image)resResident_.img[type], x + s[6], y + s[7], s[2], s[3], s[4], s[5]);
+                g.DrawImage(resResident_.img[type], x + s[6], y + s[7], s[2], s[3], s[4], s[5]);
 
                 if (flipmod != 0)
                     g.SetFlipMode(0);
@@ -680,7 +678,6 @@ namespace main
                 g.PushMatrix(Matrix.ScaleTemporary((float)width / GAME_WIDTH, (float)width / GAME_WIDTH, 0, 0));
                 g.BeginLocalCoordination(ref left, ref bottom);
                 bottom2 = bottom;
-                width = GAME_WIDTH;
                 modify = true;
             }
 
@@ -736,8 +733,8 @@ namespace main
 
             int width2 = right - key_side_w;
 
-            int boderSize = 0;
-            if (!Language.Japanese()) boderSize = 1;
+            int borderSize = 0;
+            if (!Language.Japanese()) borderSize = 1;
 
             for (int i = popupMessages_.elementCount - 1; i >= 0; i--)
             {
@@ -774,7 +771,7 @@ namespace main
                     DrawSebScale(g, left, bottom2, 10, -1, resCom_.seb[30], type, 0, -1, 10, -1);
                     DrawSebScale(g, width2 - 40, bottom2, 40, -1, resCom_.seb[30], type, 200, -1, 40, -1);
                     DrawSebScale(g, left + 10, bottom2, width2 - left - 50, -1, resCom_.seb[30], type, 10, -1, 190, -1);
-                    tl.Draw(g, left + 8, bottom2 + 6 + boderSize);
+                    tl.Draw(g, left + 8, bottom2 + 6 + borderSize);
                 }
                 bottom2 += hs[i];
             }
@@ -949,8 +946,6 @@ namespace main
                     return sub;
                 }
 
-                int dir;
-
                 // インスクリ分
                 switch (op)
                 {
@@ -983,9 +978,9 @@ namespace main
                     // equip_[3] set.
                     if (scr[1] == 100)
                     {
-                        for (dir = 0; dir < characters_.Length; dir++)
+                        for (int j = 0; j < characters_.Length; j++)
                         {
-                            if (characters_[dir].CheckVillage() && characters_[dir].equip_[3] != -1)
+                            if (characters_[j].CheckVillage() && characters_[j].equip_[3] != -1)
                                 return null;
                         }
                     }

@@ -329,8 +329,6 @@ namespace main
 						continue;
 					}
 					
-					int count = 1;
-					
 					Building qBuilding = null;
 					if (mcs[qHuman.queueYi_][qHuman.queueXi_] != null)
 					{
@@ -341,7 +339,7 @@ namespace main
 					// multi-tile buildings, or if they stand on exactly this tile.
 					if (building != null && building == qBuilding || (xi == qHuman.queueXi_ && yi == qHuman.queueYi_))
 					{
-						result += count;
+						result++;
 					}
 				}
 			}
@@ -508,14 +506,13 @@ namespace main
 					}
 					
 					{
-						int count = 1;
 						// The requested index is replaced by the count of others ahead of this
 						// human: those in the same direction with a lower index, plus anyone at
 						// the head (index 0).
 						if ((h.queueDirection_ == dir && (h.queueIndex_ < index || h.queueIndex_ == 0))
 							|| h.queueIndex_ == 0)
 						{
-							countMe += count;
+							countMe++;
 						}
 					}
 				}
@@ -532,11 +529,7 @@ namespace main
 				index = countMe;
 			}
 			
-			ChipModel mcm = mc.GetModel();
-			
-			int queueOffsetType = 0;
-			
-			int[][] offsetInfo = QUEUE_OFFSET[queueOffsetType];
+			int[][] offsetInfo = QUEUE_OFFSET[0];
 			
 			// ---*** 行列配置を自然に見せるために修正 ***---
 			MapChip mc2 = mcs[yi + DIRECT1[dir][1]][xi + DIRECT1[dir][0]];
@@ -575,7 +568,7 @@ namespace main
 					shiftXv = sxv * w - syv * w;
 					shiftYv = h + sxv * h + syv * h;
 					mc2Translate[0] = mc2.drawX_ + 30 + shiftXv;
-					mc2Translate[1] = mc2.drawY_ + h + sxv * h + syv * h;
+					mc2Translate[1] = mc2.drawY_ + shiftYv;
 				}
 			}
 			
@@ -646,10 +639,9 @@ namespace main
 					}
 					
 					{
-						int count = 1;
 						if (h.queueIndex_ < index || h.queueIndex_ == 0)
 						{
-							countMe += count;
+							countMe++;
 						}
 					}
 				}
@@ -659,8 +651,6 @@ namespace main
 				}
 				index = countMe;
 			}
-			
-			ChipModel mcm = building.model_;
 			
 			int[] translate = building.mapchip_.GetCenter();
 			
@@ -744,7 +734,7 @@ namespace main
 					
 					// The sum is done in long and capped at int.MaxValue, so an unreached node
 					// whose cost is int.MaxValue cannot wrap around to a negative cost.
-					int cost = (int)ClampMax((long)mc.neighborRouteCost_[t][i] + (long)nnd.cost_, int.MaxValue);
+					int cost = (int)ClampMax((long)mc.neighborRouteCost_[t][i] + nnd.cost_, int.MaxValue);
 					
 					if (cost < min)
 					{
@@ -826,7 +816,7 @@ namespace main
 								continue;
 							}
 							
-							int cost = (int)ClampMax((long)mc.neighborRouteCost_[neighborRangex2[range]][k] + (long)nnd.cost_, int.MaxValue);
+							int cost = (int)ClampMax((long)mc.neighborRouteCost_[neighborRangex2[range]][k] + nnd.cost_, int.MaxValue);
 							
 							if (cost < min)
 							{
@@ -1203,7 +1193,7 @@ namespace main
 					{
 						result += "  ○";
 					}
-					else if (rn.cost_ == 2147483647 || !BitUtil.Check(rn.flag_, 1))
+					else if (rn.cost_ == int.MaxValue || !BitUtil.Check(rn.flag_, 1))
 					{
 						// A node whose cost is int.MaxValue or whose reachable bit is not set
 						// prints as a wall.

@@ -90,9 +90,9 @@ public partial class AppData
                 {
                     // The x offset is halved to undo the 2:1 isometric chip shape before measuring
                     // distance from the chip centre.
-                    float deffX = (mc.drawX_ + 30 - dat.x_) / 2f;
-                    float deffY = (mc.drawY_ + 15 - dat.y_);
-                    float v = FastMath.Sqrt(deffX * deffX + deffY * deffY);
+                    float diffX = (mc.drawX_ + 30 - dat.x_) / 2f;
+                    float diffY = mc.drawY_ + 15 - dat.y_;
+                    float v = FastMath.Sqrt(diffX * diffX + diffY * diffY);
                     
                     // The cast comes before the division, so the whole distance is truncated
                     // first. A distance of 12 or more reaches 255 and is drawn opaque. Example: a
@@ -319,18 +319,18 @@ public partial class AppData
                 break;
                 
             case Map.OBJ_RECT:
-                short[] intsBefore = null;
+                short[] parts;
                 int x1;
                 int y1;
                 int w1;
                 int h1;
                 // BitUtil.Split unpacks x and width from obj[5], and y and height from obj[6].
-                intsBefore = BitUtil.Split(obj[5]);
-                x1 = intsBefore[0];
-                w1 = intsBefore[1];
-                intsBefore = BitUtil.Split(obj[6]);
-                y1 = intsBefore[0];
-                h1 = intsBefore[1];
+                parts = BitUtil.Split(obj[5]);
+                x1 = parts[0];
+                w1 = parts[1];
+                parts = BitUtil.Split(obj[6]);
+                y1 = parts[0];
+                h1 = parts[1];
             
                 g.SetColor(obj[3]);
                 // obj[4] selects the shape: 0 draws a rectangle, a positive value draws a triangle
@@ -439,9 +439,7 @@ public partial class AppData
         {
             if(effectEnable)
             {
-                int value = 255;
-                value = AppData.Clamp(value, 0, 255);
-                g.SetRenderMode(Graphics.ADDITIVE_MODE, value, 255);
+                g.SetRenderMode(Graphics.ADDITIVE_MODE, 255, 255);
                 g.SetColor(Graphics.GetColorOfRGB(64, 48, 32));
                 g.FillArc(x - 8, y - 8, 16, 16, 0, 360f);
                 g.SetColor(Graphics.GetColorOfRGB(40, 32, 24));
@@ -1006,19 +1004,18 @@ public partial class AppData
             }
             float absolute = FastMath.Abs(value);
             // Rounds half away from zero, in the same way as RoundFloat.
-            int ope = value >= 0 ? 1 : -1;
-            return (int)(absolute + 0.5f) * ope;
+            int sign = value >= 0 ? 1 : -1;
+            return (int)(absolute + 0.5f) * sign;
     }
     /** 四捨五入を行う */
     public static int RoundFloat(float value) {
-        float floatv = value;
-        int ope = 1;
-        if(floatv < 0) {
-            floatv = -floatv;
-            ope = -1;
+        int sign = 1;
+        if(value < 0) {
+            value = -value;
+            sign = -1;
         }
         // Rounds half away from zero. Example: 2.5 gives 3 and -2.5 gives -3.
-        return (int)(floatv + 0.5f) * ope;
+        return (int)(value + 0.5f) * sign;
     }
 
     /**
