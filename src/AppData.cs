@@ -27,42 +27,42 @@ namespace main
 						// The order is characters, events, items, territories, then lords. A saved
 						// index refers to a position in this order, so changing it shifts what a
 						// loaded index points at.
-						for (int a = 1; a < checkScriptData_.Length; a++) {
-								java.util.Vector b = new java.util.Vector ();
-								for (int c = 0; c < characters_.Length; c++) {
-										if (characters_ [c] != null && characters_ [c].timing_ == a) {
-												b.AddElement (characters_ [c]);
+						for (int timing = 1; timing < checkScriptData_.Length; timing++) {
+								java.util.Vector list = new java.util.Vector ();
+								for (int i = 0; i < characters_.Length; i++) {
+										if (characters_ [i] != null && characters_ [i].timing_ == timing) {
+												list.AddElement (characters_ [i]);
 										}
 								}
-								for (int d = 0; d < eventData_.Length; d++) {
-										if (eventData_ [d] != null && eventData_ [d].timing_ == a) {
-												b.AddElement (eventData_ [d]);
+								for (int i = 0; i < eventData_.Length; i++) {
+										if (eventData_ [i] != null && eventData_ [i].timing_ == timing) {
+												list.AddElement (eventData_ [i]);
 										}
 								}
-								for (int e = 0; e < itemData_.Length; e++) {
-										if (itemData_ [e] != null && itemData_ [e].timing_ == a) {
-												b.AddElement (itemData_ [e]);
+								for (int i = 0; i < itemData_.Length; i++) {
+										if (itemData_ [i] != null && itemData_ [i].timing_ == timing) {
+												list.AddElement (itemData_ [i]);
 										}
 								}
-								for (int f = 0; f < territoryData_.Length; f++) {
-										if (territoryData_ [f] != null && territoryData_ [f].timing_ == a) {
-												b.AddElement (territoryData_ [f]);
+								for (int i = 0; i < territoryData_.Length; i++) {
+										if (territoryData_ [i] != null && territoryData_ [i].timing_ == timing) {
+												list.AddElement (territoryData_ [i]);
 										}
 								}
-								for (int g = 0; g < lordData_.Length; g++) {
-										if (lordData_ [g] != null && lordData_ [g].timing_ == a) {
-												b.AddElement (lordData_ [g]);
+								for (int i = 0; i < lordData_.Length; i++) {
+										if (lordData_ [i] != null && lordData_ [i].timing_ == timing) {
+												list.AddElement (lordData_ [i]);
 										}
 								}
-								checkScriptData_ [a] = new BaseData[b.Size ()];
-								for (int h = 0; h < b.Size(); h++) {
-										checkScriptData_ [a] [h] = (BaseData)b.ElementAt (h);
+								checkScriptData_ [timing] = new BaseData[list.Size ()];
+								for (int i = 0; i < list.Size(); i++) {
+										checkScriptData_ [timing] [i] = (BaseData)list.ElementAt (i);
 								}
 								// Each index starts at the list length. On load, the saved indices
 								// overwrite these after the lists are rebuilt, so both the list
 								// contents and their order must stay the same between save and
 								// load.
-								checkScriptIndex_ [a] = checkScriptData_ [a].Length;
+								checkScriptIndex_ [timing] = checkScriptData_ [timing].Length;
 						}
 				}
 			
@@ -72,27 +72,26 @@ namespace main
 				/// </summary>
 				public void NewData ()
 				{
-						int a;
-						for (a = 0; a < chipModels_.Length; a++) {
-								if (chipModels_ [a] != null) {
-										chipModels_ [a].NewGame ();
+						for (int i = 0; i < chipModels_.Length; i++) {
+								if (chipModels_ [i] != null) {
+										chipModels_ [i].NewGame ();
 								}
 						}
-						java.util.Vector b = new java.util.Vector ();
-						for (int c = 0; c < chipModels_.Length; c++) {
-								if (chipModels_ [c] != null && chipModels_ [c].Check (524288)) {
-										b.AddElement (new JInteger (c));
+						java.util.Vector list = new java.util.Vector ();
+						for (int i = 0; i < chipModels_.Length; i++) {
+								if (chipModels_ [i] != null && chipModels_ [i].Check (524288)) {
+										list.AddElement (new JInteger (i));
 								}
 						}
-						salableChipModels_ = IntegerVectorToIntAry (b);
-						for (int d = 0; d < skillData_.Length; d++) {
-								if (skillData_ [d] != null) {
-										skillData_ [d].NewGame ();
+						salableChipModels_ = IntegerVectorToIntAry (list);
+						for (int i = 0; i < skillData_.Length; i++) {
+								if (skillData_ [i] != null) {
+										skillData_ [i].NewGame ();
 								}
 						}
-						for (int e = 0; e < apdat_.characters_.Length; e++) {
-								if (apdat_.characterSource_ [e] != null) {
-										apdat_.characters_ [e].Load (apdat_.characterSource_ [e]);					
+						for (int i = 0; i < apdat_.characters_.Length; i++) {
+								if (apdat_.characterSource_ [i] != null) {
+										apdat_.characters_ [i].Load (apdat_.characterSource_ [i]);					
 								}
 						}
 						// A value of -1 means no character was picked. Otherwise the first
@@ -100,23 +99,23 @@ namespace main
 						// name in strs[2]. Every entry of characters_ must be non-null here and in
 						// the loop below.
 						if (save_.ints [41] != -1) {
-								for (int f = 0; f < characters_.Length; f++) {
-										if (!characters_ [f].Check (64)) {
+								for (int i = 0; i < characters_.Length; i++) {
+										if (!characters_ [i].Check (64)) {
 												continue;
 										}
-										characters_ [f].TakeCopy (characters_ [save_.ints [41]], save_.strs [2]);
+										characters_ [i].TakeCopy (characters_ [save_.ints [41]], save_.strs [2]);
 										break;
 								}
 						}
-						for (int g = 0; g < characters_.Length; g++) {
-								characters_ [g].NewGame ();
+						for (int i = 0; i < characters_.Length; i++) {
+								characters_ [i].NewGame ();
 						}
 						//家系データ初期化
 						data.Character.MakeNPCSeriesTable ();
 					
 						//アイテムの読み込み
-						for (int h = 0; h < itemData_.Length; h++) {
-								itemData_ [h].NewGame ();
+						for (int i = 0; i < itemData_.Length; i++) {
+								itemData_ [i].NewGame ();
 						}
 						//通行、戦争領域
 						for (int i = 0; i < territoryData_.Length; i++) {
@@ -125,15 +124,15 @@ namespace main
 								}
 						}
 						//モーションセット
-						for (int j = 0; j < motionSetData_.Length; j++) {
-								if (motionSetData_ [j] != null) {
-										motionSetData_ [j].NewGame ();
+						for (int i = 0; i < motionSetData_.Length; i++) {
+								if (motionSetData_ [i] != null) {
+										motionSetData_ [i].NewGame ();
 								}
 						}
 						//ステージデータ
-						for (int k = 0; k < stageData_.Length; k++) {
-								if (stageData_ [k] != null) {
-										stageData_ [k].NewGame ();
+						for (int i = 0; i < stageData_.Length; i++) {
+								if (stageData_ [i] != null) {
+										stageData_ [i].NewGame ();
 								}
 						}
 						lordGeneral_ = null;
@@ -141,22 +140,22 @@ namespace main
 						//管理情報データ
 						lordImperial_ = null;
 						lordTokugawa_ = null;
-						for (int l = 0; l < lordData_.Length; l++) {
-								if (lordData_ [l] == null) {
+						for (int i = 0; i < lordData_.Length; i++) {
+								if (lordData_ [i] == null) {
 										continue;
 								}
-								lordData_ [l].NewGame ();
-								if (lordGeneral_ == null && lordData_ [l].type_ == 1) {
-										lordGeneral_ = lordData_ [l];
+								lordData_ [i].NewGame ();
+								if (lordGeneral_ == null && lordData_ [i].type_ == 1) {
+										lordGeneral_ = lordData_ [i];
 								}
-								if (lordVillage_ == null && lordData_ [l].type_ == 0) {
-										lordVillage_ = lordData_ [l];
+								if (lordVillage_ == null && lordData_ [i].type_ == 0) {
+										lordVillage_ = lordData_ [i];
 								}
-								if (lordImperial_ == null && lordData_ [l].type_ == 3) {
-										lordImperial_ = lordData_ [l];
+								if (lordImperial_ == null && lordData_ [i].type_ == 3) {
+										lordImperial_ = lordData_ [i];
 								}
-								if (lordTokugawa_ == null && lordData_ [l].type_ == 5) {
-										lordTokugawa_ = lordData_ [l];
+								if (lordTokugawa_ == null && lordData_ [i].type_ == 5) {
+										lordTokugawa_ = lordData_ [i];
 								}
 						}
 						// These lines throw if no lord of type 1 or type 0 exists, so the lord
@@ -190,36 +189,36 @@ namespace main
 
 						ArrayInit (worldMapLord_, -1);
 						ArrayInit (worldMapRoad_, -1);
-						for (int m = 0; m < worldMap_.Length; m++) {
-								for (int n = 0; n < worldMap_[m].Length; n++) {
-										ArrayInit (worldMap_ [m] [n], -1);
+						for (int i = 0; i < worldMap_.Length; i++) {
+								for (int j = 0; j < worldMap_[i].Length; j++) {
+										ArrayInit (worldMap_ [i] [j], -1);
 										// Each source code maps to a tile value and a move flag: 0
 										// gives 5 and movable, 1 gives 6, 2 gives 8 and movable, 3
 										// gives 7, and any other code gives 8 and not movable.
-										bool o = false;
-										int p = worldMapSource_ [m] [n];
-										if (p == 0) {
-												p = 5;
-												o = true;
-										} else if (p == 1) {
-												p = 6;
-										} else if (p == 2) {
-												p = 8;
-												o = true;
-										} else if (p == 3) {
-												p = 7;
+										bool movable = false;
+										int tile = worldMapSource_ [i] [j];
+										if (tile == 0) {
+												tile = 5;
+												movable = true;
+										} else if (tile == 1) {
+												tile = 6;
+										} else if (tile == 2) {
+												tile = 8;
+												movable = true;
+										} else if (tile == 3) {
+												tile = 7;
 										} else {
-												p = 8;
+												tile = 8;
 										}
-										worldMap_ [m] [n] [0] = p;
-										worldMapMove_ [m] [n] = o;
+										worldMap_ [i] [j] [0] = tile;
+										worldMapMove_ [i] [j] = movable;
 								}
 						}
-						for (int r = 0; r < lordData_.Length; r++) {
-								data.LordData s = lordData_ [r];
-								if (s != null && s.position_.Length > 0 && s.autoConnect_) {
+						for (int i = 0; i < lordData_.Length; i++) {
+								data.LordData lord = lordData_ [i];
+								if (lord != null && lord.position_.Length > 0 && lord.autoConnect_) {
 										// position_[1] is the row and position_[0] the column.
-										worldMapLord_ [s.position_ [1]] [s.position_ [0]] = r;
+										worldMapLord_ [lord.position_ [1]] [lord.position_ [0]] = i;
 								}
 						}
 						//日本地図による各国領域初期化
@@ -243,8 +242,8 @@ namespace main
 				/// </summary>
 				public void SaveGame (bool auto)
 				{
-						RecordStore a = null;
-						ByteArrayOutputStream b = null;
+						RecordStore rs = null;
+						ByteArrayOutputStream bout = null;
 				
 				
 						try {
@@ -252,250 +251,250 @@ namespace main
 								// ints[1] is reset to its default on every save. A loaded save
 								// whose ints[1] is 2 gets the stock cap in LoadGame once; after it
 								// is saved again, the cap no longer applies.
-								save_.ints [(1)] = (defSaveI_ [(1)]);
+								save_.ints [1] = defSaveI_ [1];
 								// saveLine_ records how far saving got. The numbers are progress
 								// markers only, and the gaps between them carry no meaning.
-								saveLine_ = (0);
-								save_.pros [(0)].ints = (eventNum_);
-								saveLine_ = (1);
-								strTable_ = (new FastVector ());
-								b = (new ByteArrayOutputStream ());
-								StreamUtil.WriteInt (b, popupScriptBuffer_.elementCount);
-								saveLine_ = (2);
-								for (int c = 0; c < popupScriptBuffer_.elementCount; c++) {
-										saveLine_ = (3);
-										object[] d = (object[])popupScriptBuffer_.elementData [(c)];
-										saveLine_ = (4);
-										int[] e = (int[])d [(0)];
-										int f = ((JInteger)d [(1)]).IntValue ();
-										string g = (string)d [2];
-										saveLine_ = (5);
+								saveLine_ = 0;
+								save_.pros [0].ints = eventNum_;
+								saveLine_ = 1;
+								strTable_ = new FastVector ();
+								bout = new ByteArrayOutputStream ();
+								StreamUtil.WriteInt (bout, popupScriptBuffer_.elementCount);
+								saveLine_ = 2;
+								for (int i = 0; i < popupScriptBuffer_.elementCount; i++) {
+										saveLine_ = 3;
+										object[] entry = (object[])popupScriptBuffer_.elementData [i];
+										saveLine_ = 4;
+										int[] script = (int[])entry [0];
+										int popId = ((JInteger)entry [1]).IntValue ();
+										string popMsg = (string)entry [2];
+										saveLine_ = 5;
 										// Lengths and map values are written as signed bytes, so
 										// anything above 127 wraps and reads back negative. Keep
 										// array lengths, lord indices and road values within 0 to
 										// 127.
-										StreamUtil.WriteByte (b, (sbyte)e.Length);
-										for (int h = 0; h < e.Length; h++) {
-												StreamUtil.WriteInt (b, e [h]);
+										StreamUtil.WriteByte (bout, (sbyte)script.Length);
+										for (int j = 0; j < script.Length; j++) {
+												StreamUtil.WriteInt (bout, script [j]);
 										}
-										saveLine_ = (6);
-										StreamUtil.WriteInt (b, f);
-										StreamUtil.WriteString (b, g);
-										saveLine_ = (7);
+										saveLine_ = 6;
+										StreamUtil.WriteInt (bout, popId);
+										StreamUtil.WriteString (bout, popMsg);
+										saveLine_ = 7;
 								}
-								saveLine_ = (8);
-								save_.bins [(5)] = (b.ToByteArray ());
-								saveLine_ = (9);
-								b.Close ();
-								saveLine_ = (10);
-								b = (new ByteArrayOutputStream ());
-								saveLine_ = (11);
+								saveLine_ = 8;
+								save_.bins [5] = bout.ToByteArray ();
+								saveLine_ = 9;
+								bout.Close ();
+								saveLine_ = 10;
+								bout = new ByteArrayOutputStream ();
+								saveLine_ = 11;
 								for (int i = 0; i < characters_.Length; i++) {
-										saveLine_ = (12);
-										characters_ [i].Serialize (b);
-										saveLine_ = (13);
+										saveLine_ = 12;
+										characters_ [i].Serialize (bout);
+										saveLine_ = 13;
 								}
-								saveLine_ = (14);
-								save_.bins [(2)] = (b.ToByteArray ());
-								b.Close ();
-								saveLine_ = (15);
+								saveLine_ = 14;
+								save_.bins [2] = bout.ToByteArray ();
+								bout.Close ();
+								saveLine_ = 15;
 								//人間データ
-								b = (new ByteArrayOutputStream ());
-								SerializeHumans (b, allHumans_);
-								save_.bins [(1)] = (b.ToByteArray ());
-								b.Close ();
-								b = (new ByteArrayOutputStream ());
-								StreamUtil.WriteInt (b, delayEvents_.elementCount);
-								for (int j = 0; j < delayEvents_.elementCount; j++) {
-										DelayEvent k = (DelayEvent)delayEvents_.elementData [(j)];
-										k.Serialize (b);
+								bout = new ByteArrayOutputStream ();
+								SerializeHumans (bout, allHumans_);
+								save_.bins [1] = bout.ToByteArray ();
+								bout.Close ();
+								bout = new ByteArrayOutputStream ();
+								StreamUtil.WriteInt (bout, delayEvents_.elementCount);
+								for (int i = 0; i < delayEvents_.elementCount; i++) {
+										DelayEvent de = (DelayEvent)delayEvents_.elementData [i];
+										de.Serialize (bout);
 								}
-								save_.bins [(0)] = (b.ToByteArray ());
-								b.Close ();						
-								saveLine_ = (24);
-								b = (new ByteArrayOutputStream ());
-								for (int l = 0; l < recordReports_.Length; l++) {
-										for (int m = 0; m < recordReports_[l].Length; m++) {
-												for (int n = 0; n < recordReports_[l][m].Length; n++) {
-														StreamUtil.WriteLong (b, recordReports_ [l] [m] [n]);
+								save_.bins [0] = bout.ToByteArray ();
+								bout.Close ();						
+								saveLine_ = 24;
+								bout = new ByteArrayOutputStream ();
+								for (int i = 0; i < recordReports_.Length; i++) {
+										for (int j = 0; j < recordReports_[i].Length; j++) {
+												for (int k = 0; k < recordReports_[i][j].Length; k++) {
+														StreamUtil.WriteLong (bout, recordReports_ [i] [j] [k]);
 												}
 										}
 								}
-								save_.bins [(10)] = (b.ToByteArray ());
-								b.Close ();						
-								saveLine_ = (25);
-								b = (new ByteArrayOutputStream ());
-								for (int o = 0; o < chipModels_.Length; o++) {
-										if (chipModels_ [o] != null) {
-											chipModels_ [o].Serialize (b);
+								save_.bins [10] = bout.ToByteArray ();
+								bout.Close ();						
+								saveLine_ = 25;
+								bout = new ByteArrayOutputStream ();
+								for (int i = 0; i < chipModels_.Length; i++) {
+										if (chipModels_ [i] != null) {
+											chipModels_ [i].Serialize (bout);
 										}
 								}
-								save_.bins [(4)] = (b.ToByteArray ());
-								b.Close ();
-								saveLine_ = (26);
-								b = (new ByteArrayOutputStream ());
+								save_.bins [4] = bout.ToByteArray ();
+								bout.Close ();
+								saveLine_ = 26;
+								bout = new ByteArrayOutputStream ();
 								// The item count is written as a short. On load, entries beyond
 								// the current item table are skipped. This block ends after the
 								// items, so nothing else in it is read out of place.
-								StreamUtil.WriteShort (b, (short)itemData_.Length);
-								for (int p = 0; p < itemData_.Length; p++) {
-										itemData_ [p].Serialize (b);
+								StreamUtil.WriteShort (bout, (short)itemData_.Length);
+								for (int i = 0; i < itemData_.Length; i++) {
+										itemData_ [i].Serialize (bout);
 								}
-								save_.bins [(6)] = (b.ToByteArray ());
-								b.Close ();
-								saveLine_ = (27);
-								b = (new ByteArrayOutputStream ());
-								for (int r = 0; r < territoryData_.Length; r++) {
-										if (territoryData_ [r] != null) {
-												territoryData_[r].Serialize (b);
+								save_.bins [6] = bout.ToByteArray ();
+								bout.Close ();
+								saveLine_ = 27;
+								bout = new ByteArrayOutputStream ();
+								for (int i = 0; i < territoryData_.Length; i++) {
+										if (territoryData_ [i] != null) {
+												territoryData_[i].Serialize (bout);
 										}
 								}
-								save_.bins [(7)] = (b.ToByteArray ());
-								b.Close ();
-								b = (new ByteArrayOutputStream ());
-								for (int s = 0; s < skillData_.Length; s++) {
-										if (skillData_ [s] != null) {
-												skillData_ [s].Serialize (b);
+								save_.bins [7] = bout.ToByteArray ();
+								bout.Close ();
+								bout = new ByteArrayOutputStream ();
+								for (int i = 0; i < skillData_.Length; i++) {
+										if (skillData_ [i] != null) {
+												skillData_ [i].Serialize (bout);
 										}
 								}
-								save_.bins [(8)] = (b.ToByteArray ());
-								b.Close ();
-								b = (new ByteArrayOutputStream ());
-								for (int t = 0; t < lordData_.Length; t++) {
-										if (lordData_ [t] != null) {
-												lordData_ [t].Serialize (b);
+								save_.bins [8] = bout.ToByteArray ();
+								bout.Close ();
+								bout = new ByteArrayOutputStream ();
+								for (int i = 0; i < lordData_.Length; i++) {
+										if (lordData_ [i] != null) {
+												lordData_ [i].Serialize (bout);
 										}
 								}
-								save_.bins [(11)] = (b.ToByteArray ());
-								b.Close ();
-								b = (new ByteArrayOutputStream ());
-								StreamUtil.WriteShort (b, ((short)lordEvents_.elementCount));
-								for (int u = 0; u < lordEvents_.elementCount; u++) {
-										int v = ((JInteger)lordEvents_.elementData [u]).IntValue ();
-										StreamUtil.WriteInt (b, v);
+								save_.bins [11] = bout.ToByteArray ();
+								bout.Close ();
+								bout = new ByteArrayOutputStream ();
+								StreamUtil.WriteShort (bout, (short)lordEvents_.elementCount);
+								for (int i = 0; i < lordEvents_.elementCount; i++) {
+										int lordEvent = ((JInteger)lordEvents_.elementData [i]).IntValue ();
+										StreamUtil.WriteInt (bout, lordEvent);
 								}
-								StreamUtil.WriteInt (b, (lordEventWait_));
-								save_.bins [(18)] = (b.ToByteArray ());
-								b.Close ();
+								StreamUtil.WriteInt (bout, lordEventWait_);
+								save_.bins [18] = bout.ToByteArray ();
+								bout.Close ();
 							
-								b = (new ByteArrayOutputStream ());
-								StreamUtil.WriteInt (b, (checkScriptWait_));
-								for (int w = 0; w < checkScriptIndex_.Length; w++) {
-										StreamUtil.WriteInt (b, (checkScriptIndex_ [w]));
+								bout = new ByteArrayOutputStream ();
+								StreamUtil.WriteInt (bout, checkScriptWait_);
+								for (int i = 0; i < checkScriptIndex_.Length; i++) {
+										StreamUtil.WriteInt (bout, checkScriptIndex_ [i]);
 								}
-								save_.bins [(15)] = (b.ToByteArray ());
-								b.Close ();
+								save_.bins [15] = bout.ToByteArray ();
+								bout.Close ();
 							
-								saveLine_ = (28);
+								saveLine_ = 28;
 								Gc ();
-								b = (new ByteArrayOutputStream ());
-								map_.Serialize (b);
-								save_.bins [(9)] = (b.ToByteArray ());
-								b.Close ();
-								saveLine_ = (29);
-								b = (new ByteArrayOutputStream ());
-								StreamUtil.WriteInt (b, warLord_);
-								StreamUtil.WriteInt (b, warMarchTimeMax_);
-								StreamUtil.WriteInt (b, warMarchTime_);
-								StreamUtil.WriteInt (b, warResultLord_);
-								StreamUtil.WriteInt (b, warResult_);
-								StreamUtil.WriteByte (b, ((sbyte)warBattleForce_.Length));
-								for (int x = 0; x < warBattleForce_.Length; x++) {
-										StreamUtil.WriteInt (b, warBattleForce_ [x]);
+								bout = new ByteArrayOutputStream ();
+								map_.Serialize (bout);
+								save_.bins [9] = bout.ToByteArray ();
+								bout.Close ();
+								saveLine_ = 29;
+								bout = new ByteArrayOutputStream ();
+								StreamUtil.WriteInt (bout, warLord_);
+								StreamUtil.WriteInt (bout, warMarchTimeMax_);
+								StreamUtil.WriteInt (bout, warMarchTime_);
+								StreamUtil.WriteInt (bout, warResultLord_);
+								StreamUtil.WriteInt (bout, warResult_);
+								StreamUtil.WriteByte (bout, (sbyte)warBattleForce_.Length);
+								for (int i = 0; i < warBattleForce_.Length; i++) {
+										StreamUtil.WriteInt (bout, warBattleForce_ [i]);
 								}
-								save_.bins [(12)] = (b.ToByteArray ());
-								b.Close ();
-								b = (new ByteArrayOutputStream ());
-								for (int y = 0; y < worldMapView_.Length; y++) {
-										StreamUtil.WriteInt (b, worldMapView_ [y]);
+								save_.bins [12] = bout.ToByteArray ();
+								bout.Close ();
+								bout = new ByteArrayOutputStream ();
+								for (int i = 0; i < worldMapView_.Length; i++) {
+										StreamUtil.WriteInt (bout, worldMapView_ [i]);
 								}
 								// The width is written before the height, and LoadGame reads them
-								// in the same order, as ax then ay.
-								StreamUtil.WriteInt (b, worldMap_ [0].Length);
-								StreamUtil.WriteInt (b, worldMap_.Length);
-								for (int z = 0; z < worldMap_.Length; z++) {
-										for (int ad = 0; ad < worldMap_[z].Length; ad++) {
-												StreamUtil.WriteByte (b, (sbyte)worldMap_[z][ad].Length);
-												for (int ar = 0; ar < worldMap_[z][ad].Length; ar++) {
-														StreamUtil.WriteByte (b, (sbyte)worldMap_ [z] [ad] [ar]);
+								// in the same order, as width then height.
+								StreamUtil.WriteInt (bout, worldMap_ [0].Length);
+								StreamUtil.WriteInt (bout, worldMap_.Length);
+								for (int i = 0; i < worldMap_.Length; i++) {
+										for (int j = 0; j < worldMap_[i].Length; j++) {
+												StreamUtil.WriteByte (bout, (sbyte)worldMap_[i][j].Length);
+												for (int k = 0; k < worldMap_[i][j].Length; k++) {
+														StreamUtil.WriteByte (bout, (sbyte)worldMap_ [i] [j] [k]);
 												}
-												StreamUtil.WriteBoolean (b, worldMapMove_ [z] [ad]);
-												StreamUtil.WriteByte (b, (sbyte)worldMapLord_ [z] [ad]);
-												StreamUtil.WriteByte (b, (sbyte)worldMapRoad_ [z] [ad]);
+												StreamUtil.WriteBoolean (bout, worldMapMove_ [i] [j]);
+												StreamUtil.WriteByte (bout, (sbyte)worldMapLord_ [i] [j]);
+												StreamUtil.WriteByte (bout, (sbyte)worldMapRoad_ [i] [j]);
 										}
 								}
-								StreamUtil.WriteByte (b, (sbyte)worldMapMarchRoute_.Length);
-								for (int @as = 0; @as < worldMapMarchRoute_.Length; @as++) {
-										StreamUtil.WriteByte (b, (sbyte)worldMapMarchRoute_[@as].Length);
-										for (int ax = 0; ax < worldMapMarchRoute_[@as].Length; ax++) {
-												StreamUtil.WriteByte (b, (sbyte)worldMapMarchRoute_ [@as] [ax] [0]);
-												StreamUtil.WriteByte (b, (sbyte)worldMapMarchRoute_ [@as] [ax] [1]);
+								StreamUtil.WriteByte (bout, (sbyte)worldMapMarchRoute_.Length);
+								for (int i = 0; i < worldMapMarchRoute_.Length; i++) {
+										StreamUtil.WriteByte (bout, (sbyte)worldMapMarchRoute_[i].Length);
+										for (int j = 0; j < worldMapMarchRoute_[i].Length; j++) {
+												StreamUtil.WriteByte (bout, (sbyte)worldMapMarchRoute_ [i] [j] [0]);
+												StreamUtil.WriteByte (bout, (sbyte)worldMapMarchRoute_ [i] [j] [1]);
 										}
 								}
-								save_.bins [(13)] = (b.ToByteArray ());
-								b.Close ();
-								b = (new ByteArrayOutputStream ());
-								StreamUtil.WriteInt (b, fireworks_.elementCount);
-								for (int ay = 0; ay < fireworks_.elementCount; ay++) {
-										int[] bg = (int[])fireworks_.elementData [ay];
-										StreamUtil.WriteInt (b, bg.Length);
-										for (int bi = 0; bi < bg.Length; bi++) {
-												StreamUtil.WriteInt (b, bg [bi]);
+								save_.bins [13] = bout.ToByteArray ();
+								bout.Close ();
+								bout = new ByteArrayOutputStream ();
+								StreamUtil.WriteInt (bout, fireworks_.elementCount);
+								for (int i = 0; i < fireworks_.elementCount; i++) {
+										int[] firework = (int[])fireworks_.elementData [i];
+										StreamUtil.WriteInt (bout, firework.Length);
+										for (int j = 0; j < firework.Length; j++) {
+												StreamUtil.WriteInt (bout, firework [j]);
 										}
 								}
-								save_.bins [(16)] = (b.ToByteArray ());
-								b.Close ();
-								b = (new ByteArrayOutputStream ());
-								for (int bx = 0; bx < technology_.Length; bx++) {
-										StreamUtil.WriteInt (b, technology_ [bx]);
+								save_.bins [16] = bout.ToByteArray ();
+								bout.Close ();
+								bout = new ByteArrayOutputStream ();
+								for (int i = 0; i < technology_.Length; i++) {
+										StreamUtil.WriteInt (bout, technology_ [i]);
 								}
-								save_.bins [(17)] = (b.ToByteArray ());
-								b.Close ();
-								b = (new ByteArrayOutputStream ());
-								StreamUtil.WriteInt (b, strTable_.elementCount);
-								for (int by = 0; by < strTable_.elementCount; by++) {
-										StreamUtil.WriteString (b, (string)strTable_.elementData [by]);
+								save_.bins [17] = bout.ToByteArray ();
+								bout.Close ();
+								bout = new ByteArrayOutputStream ();
+								StreamUtil.WriteInt (bout, strTable_.elementCount);
+								for (int i = 0; i < strTable_.elementCount; i++) {
+										StreamUtil.WriteString (bout, (string)strTable_.elementData [i]);
 								}
-								save_.bins [(14)] = (b.ToByteArray ());
-								b.Close ();
-								saveLine_ = (45);
+								save_.bins [14] = bout.ToByteArray ();
+								bout.Close ();
+								saveLine_ = 45;
 								// Packs three save ints into one number: ints[5] * 1,000,000 +
 								// ints[6] * 10,000 + ints[7]. For example, 12, 3 and 4 give
 								// 12030004. Auto saves use base index 8 and manual saves base 6,
 								// each plus the slot.
-								sysSave_.ints [(auto ? (8) : (6)) + currentSaveSlot_] = save_.ints [(5)] * 100 * 10000 + save_.ints [(6)] * 10000 + save_.ints [(7)];
-								sysSave_.strs [(auto ? (9) : (5)) + currentSaveSlot_] = JString.ValueOf (save_.lngs [(0)]);
-								sysSave_.strs [((!auto) ? (3) : (7)) + currentSaveSlot_] = save_.strs [0];				
-								b = null;
-								byte[][] ch = new byte[][] {
+								sysSave_.ints [(auto ? 8 : 6) + currentSaveSlot_] = save_.ints [5] * 100 * 10000 + save_.ints [6] * 10000 + save_.ints [7];
+								sysSave_.strs [(auto ? 9 : 5) + currentSaveSlot_] = JString.ValueOf (save_.lngs [0]);
+								sysSave_.strs [(!auto ? 3 : 7) + currentSaveSlot_] = save_.strs [0];				
+								bout = null;
+								byte[][] chunks = new byte[][] {
 									save_.ToByteArray ()
 								};
 								// The binary blocks are dropped after serialising to free memory.
-								// The record bytes are already held in ch.
+								// The record bytes are already held in chunks.
 								save_.DisposeBin ();
 								Gc ();
-								a = RecordStore.OpenRecordStore (0);
+								rs = RecordStore.OpenRecordStore (0);
 								// Manual saves go to record 1 plus the slot and auto saves to
 								// record 3 plus the slot. LoadGame must use the same offsets.
-								a.WriteRecord ((auto ? 3 : 1) + currentSaveSlot_, ch); 
+								rs.WriteRecord ((auto ? 3 : 1) + currentSaveSlot_, chunks); 
 								if (GameDefines.ISSaveOut) {
-										Assets.Scripts.data.MonkeyData.SaveDataToAndroidExternDir (ch [0]);
+										Assets.Scripts.data.MonkeyData.SaveDataToAndroidExternDir (chunks [0]);
 								}
-								saveLine_ = (31);
-								a.CloseRecordStore ();
-								a = null;
-								saveLine_ = (46);
+								saveLine_ = 31;
+								rs.CloseRecordStore ();
+								rs = null;
+								saveLine_ = 46;
 								//システム情報の保存
 								SaveSystem ();
 						} finally {
-								if (b != null) {
-										b.Close ();
+								if (bout != null) {
+										bout.Close ();
 								}
-								b = null;
-								if (a != null) {
-										a.CloseRecordStore ();
+								bout = null;
+								if (rs != null) {
+										rs.CloseRecordStore ();
 								}
-								a = null;
+								rs = null;
 						}
 				}
 			
@@ -506,59 +505,59 @@ namespace main
 			
 				public void LoadGame (int slot, bool auto)
 				{
-						RecordStore a = null;
-						ByteArrayInputStream b = null;
+						RecordStore rs = null;
+						ByteArrayInputStream bin = null;
 						// The chosen slot is stored in the system save before anything is read.
 						currentSaveSlot_ = slot;
-						sysSave_.ints [(10)] = slot;
+						sysSave_.ints [10] = slot;
 						SaveSystem ();
 						try {
 								Gc ();
-								int c;
-								byte[] d;
+								int count;
+								byte[] record;
 								try {
-										a = RecordStore.OpenRecordStore (0);
-										d = RecordStore.ReadRecord (0, (auto ? 3 : 1) + currentSaveSlot_);
+										rs = RecordStore.OpenRecordStore (0);
+										record = RecordStore.ReadRecord (0, (auto ? 3 : 1) + currentSaveSlot_);
 										
 				
 										// A fresh property built from the defaults means keys
 										// missing from an older save keep their default values.
 										save_ = new Property (defSaveP_, defSaveI_, defSaveL_, defSaveS_, defSaveB_);
-										save_.Load (d);
+										save_.Load (record);
 								} finally {
-										if (a != null) {
-												a.CloseRecordStore ();
+										if (rs != null) {
+												rs.CloseRecordStore ();
 										}
-										a = null;
+										rs = null;
 								}
-								save_.ints [(2)] = (1);
+								save_.ints [2] = 1;
 								Gc ();
 								// NewData resets all tables before the saved blocks overwrite
 								// them. Anything a block does not store keeps its new-game value.
 								NewData ();
 								Gc ();
-								a = null;
-								JarInflater e = null;
+								rs = null;
+								JarInflater jar = null;
 								try {
 										// The river patterns and the base map come from the
 										// archive in record 8 of store 1. The saved map block is
 										// applied on top of them later.
-										a = RecordStore.OpenRecordStore (1);
-										e = new JarInflater (a.ReadRecord (8));
-										Map.LoadRiverPattern (e.GetData ("river.txt"));
-										map_ = (new Map ());
-										map_.LoadMap (e.GetData ("map00.mab"));
-								} catch (System.Exception f) {
-										throw f;
+										rs = RecordStore.OpenRecordStore (1);
+										jar = new JarInflater (rs.ReadRecord (8));
+										Map.LoadRiverPattern (jar.GetData ("river.txt"));
+										map_ = new Map ();
+										map_.LoadMap (jar.GetData ("map00.mab"));
+								} catch (System.Exception ex) {
+										throw ex;
 								} finally {
-										if (e != null) {
-												e.Close ();
+										if (jar != null) {
+												jar.Close ();
 										}
-										e = null;
-										if (a != null) {
-												a.CloseRecordStore ();
+										jar = null;
+										if (rs != null) {
+												rs.CloseRecordStore ();
 										}
-										a = null;
+										rs = null;
 								}
 				
 				
@@ -567,72 +566,72 @@ namespace main
 								strTable_ = new FastVector ();
 								// An empty string table block is allowed, and the table is then
 								// left empty.
-								if (save_.bins [(14)].Length > 0) {
-										b = new ByteArrayInputStream (save_.bins [(14)]);
-										c = StreamUtil.ReadInt (b);
-										for (int g = 0; g < c; g++) {
-												strTable_.AddElement (StreamUtil.ReadString (b));
+								if (save_.bins [14].Length > 0) {
+										bin = new ByteArrayInputStream (save_.bins [14]);
+										count = StreamUtil.ReadInt (bin);
+										for (int i = 0; i < count; i++) {
+												strTable_.AddElement (StreamUtil.ReadString (bin));
 										}
-										b.Close ();
+										bin.Close ();
 								}
-								b = (new ByteArrayInputStream (save_.bins [5]));
-								popupScriptBuffer_ = (new FastVector ());
-								c = StreamUtil.ReadInt (b);
-								for (int h = 0; h < c; h++) {
-										int[] i = new int[StreamUtil.ReadByte (b)];
-										for (int j = 0; j < i.Length; j++) {
-												i [j] = StreamUtil.ReadInt (b);
+								bin = new ByteArrayInputStream (save_.bins [5]);
+								popupScriptBuffer_ = new FastVector ();
+								count = StreamUtil.ReadInt (bin);
+								for (int i = 0; i < count; i++) {
+										int[] script = new int[StreamUtil.ReadByte (bin)];
+										for (int j = 0; j < script.Length; j++) {
+												script [j] = StreamUtil.ReadInt (bin);
 										}
-										int k = StreamUtil.ReadInt (b);
-										string l = StreamUtil.ReadString (b);
+										int popId = StreamUtil.ReadInt (bin);
+										string popMsg = StreamUtil.ReadString (bin);
 										// Entries with no ints are still read fully so the stream
 										// stays aligned, but they are dropped.
-										if (i.Length == 0) {
+										if (script.Length == 0) {
 												continue;
 										}
 										popupScriptBuffer_.AddElement (new object[]{
-								i,
-								new JInteger (k),
-								l
+								script,
+								new JInteger (popId),
+								popMsg
 						});
 								}
-								b.Close ();
-								b = (new ByteArrayInputStream (save_.bins [2]));
-								for (int m = 0; m < characters_.Length; m++) {
-										characters_ [m].Deserialize (b);
+								bin.Close ();
+								bin = new ByteArrayInputStream (save_.bins [2]);
+								for (int i = 0; i < characters_.Length; i++) {
+										characters_ [i].Deserialize (bin);
 								}
-								b.Close ();
-								b = (new ByteArrayInputStream (save_.bins [1]));
-								allHumans_ = DeserializeHumans (b);
-								b.Close ();
+								bin.Close ();
+								bin = new ByteArrayInputStream (save_.bins [1]);
+								allHumans_ = DeserializeHumans (bin);
+								bin.Close ();
 								// Humans are sorted into three lists by type_. A type outside 0 to
 								// 2 throws.
 								humans_ = new FastVector [3];
-								for (int n = 0; n < humans_.Length; n++) {
-										humans_ [n] = new FastVector ();
+								for (int i = 0; i < humans_.Length; i++) {
+										humans_ [i] = new FastVector ();
 								}
-								for (int o = 0; o < allHumans_.elementCount; o++) {
-										Human p = (Human)allHumans_.elementData [o];
-										humans_ [p.type_].AddElement (p);
+								for (int i = 0; i < allHumans_.elementCount; i++) {
+										Human human = (Human)allHumans_.elementData [i];
+										humans_ [human.type_].AddElement (human);
 								}
 								eventNum_ = new int[eventData_.Length];
 								// The number of copied event counters is capped at the smaller of
 								// the saved length and the current event table length.
-								c = save_.pros [0].ints.Length;
-								if (c > eventNum_.Length) {
-										c = eventNum_.Length;
+								count = save_.pros [0].ints.Length;
+								if (count > eventNum_.Length) {
+										count = eventNum_.Length;
 								}
-								JSystem.Arraycopy (save_.pros [0].ints, 0, eventNum_, 0, c);
+								JSystem.Arraycopy (save_.pros [0].ints, 0, eventNum_, 0, count);
 								delayEvents_ = new FastVector ();
-								b = new ByteArrayInputStream (save_.bins [0]);
-								c = StreamUtil.ReadInt (b);
-								for (int r = 0; r < c; r++) {
-										DelayEvent s = new DelayEvent ();
-										s.Deserialize (b);
-										delayEvents_.AddElement (s);
+								bin = new ByteArrayInputStream (save_.bins [0]);
+								count = StreamUtil.ReadInt (bin);
+								for (int i = 0; i < count; i++) {
+										DelayEvent de = new DelayEvent ();
+										de.Deserialize (bin);
+										delayEvents_.AddElement (de);
 								}
-								b.Close ();
-								b = (new ByteArrayInputStream (save_.bins [10]));
+								bin.Close ();
+								bin = new ByteArrayInputStream (save_.bins [10]);
 								try {
 										// The report grid is always 2 by 2 by 8. A short or
 										// missing block is ignored, leaving the values read so far
@@ -642,191 +641,191 @@ namespace main
 									2,
 									8
 								});
-										for (int t = 0; t < recordReports_.Length; t++) {
-												for (int u = 0; u < recordReports_[t].Length; u++) {
-														for (int v = 0; v < recordReports_[t][u].Length; v++) {
-																recordReports_ [t] [u] [v] = StreamUtil.ReadLong (b);
+										for (int i = 0; i < recordReports_.Length; i++) {
+												for (int j = 0; j < recordReports_[i].Length; j++) {
+														for (int k = 0; k < recordReports_[i][j].Length; k++) {
+																recordReports_ [i] [j] [k] = StreamUtil.ReadLong (bin);
 														}
 												}
 										}
 								} catch (System.Exception) {
 								}
-								b.Close ();
-								b = (new ByteArrayInputStream (save_.bins [4]));
-								for (int w = 0; w < chipModels_.Length; w++) {
-										if (chipModels_ [w] != null) {
-												chipModels_ [w].Deserialize (b);
+								bin.Close ();
+								bin = new ByteArrayInputStream (save_.bins [4]);
+								for (int i = 0; i < chipModels_.Length; i++) {
+										if (chipModels_ [i] != null) {
+												chipModels_ [i].Deserialize (bin);
 										}
 								}
-								b.Close ();
-								b = (new ByteArrayInputStream (save_.bins [6]));
-								c = StreamUtil.ReadShort (b);
-								for (int x = 0; x < c; x++) {
-										if (x < itemData_.Length) {
-												itemData_ [x].Deserialize (b);
+								bin.Close ();
+								bin = new ByteArrayInputStream (save_.bins [6]);
+								count = StreamUtil.ReadShort (bin);
+								for (int i = 0; i < count; i++) {
+										if (i < itemData_.Length) {
+												itemData_ [i].Deserialize (bin);
 										}
 								}
-								b.Close ();
-								b = (new ByteArrayInputStream (save_.bins [7]));
-								for (int y = 0; y < territoryData_.Length; y++) {
-										if (territoryData_ [y] != null) {
-												territoryData_ [y].Deserialize (b);
+								bin.Close ();
+								bin = new ByteArrayInputStream (save_.bins [7]);
+								for (int i = 0; i < territoryData_.Length; i++) {
+										if (territoryData_ [i] != null) {
+												territoryData_ [i].Deserialize (bin);
 										}
 								}
-								b.Close ();
-								b = (new ByteArrayInputStream (save_.bins [8]));
-								for (int z = 0; z < skillData_.Length; z++) {
-										if (skillData_ [z] != null) {
-												skillData_ [z].Deserialize (b);
+								bin.Close ();
+								bin = new ByteArrayInputStream (save_.bins [8]);
+								for (int i = 0; i < skillData_.Length; i++) {
+										if (skillData_ [i] != null) {
+												skillData_ [i].Deserialize (bin);
 										}
 								}
-								b.Close ();
-								b = (new ByteArrayInputStream (save_.bins [11]));
-								for (int ad = 0; ad < lordData_.Length; ad++) {
-										if (lordData_ [ad] != null) {
-												lordData_ [ad].Deserialize (b);
+								bin.Close ();
+								bin = new ByteArrayInputStream (save_.bins [11]);
+								for (int i = 0; i < lordData_.Length; i++) {
+										if (lordData_ [i] != null) {
+												lordData_ [i].Deserialize (bin);
 										}
 								}
-								b.Close ();
+								bin.Close ();
 								// The village name comes from the save strings rather than the
 								// lord block. Only the family name is rebuilt here, not the army
 								// name.
 								lordVillage_.name_ = save_.strs [1];
                 lordVillage_.fname_ = MyFormBase.LT("<0>家", save_.strs [1]);
 
-								b = (new ByteArrayInputStream (save_.bins [9]));
-								map_.Deserialize (b);
-								b.Close ();
+								bin = new ByteArrayInputStream (save_.bins [9]);
+								map_.Deserialize (bin);
+								bin.Close ();
 								Gc ();
-								b = (new ByteArrayInputStream (save_.bins [12]));
-								warLord_ = StreamUtil.ReadInt (b);
-								warMarchTimeMax_ = StreamUtil.ReadInt (b);
-								warMarchTime_ = StreamUtil.ReadInt (b);
-								warResultLord_ = StreamUtil.ReadInt (b);
-								warResult_ = StreamUtil.ReadInt (b);
-								warBattleForce_ = new int[StreamUtil.ReadByte (b)];
-								for (int ar = 0; ar < warBattleForce_.Length; ar++) {
-										warBattleForce_ [ar] = StreamUtil.ReadInt (b);
+								bin = new ByteArrayInputStream (save_.bins [12]);
+								warLord_ = StreamUtil.ReadInt (bin);
+								warMarchTimeMax_ = StreamUtil.ReadInt (bin);
+								warMarchTime_ = StreamUtil.ReadInt (bin);
+								warResultLord_ = StreamUtil.ReadInt (bin);
+								warResult_ = StreamUtil.ReadInt (bin);
+								warBattleForce_ = new int[StreamUtil.ReadByte (bin)];
+								for (int i = 0; i < warBattleForce_.Length; i++) {
+										warBattleForce_ [i] = StreamUtil.ReadInt (bin);
 								}
-								b.Close ();
-								b = (new ByteArrayInputStream (save_.bins [13]));
-								for (int @as = 0; @as < worldMapView_.Length; @as++) {
-										worldMapView_ [@as] = StreamUtil.ReadInt (b);
+								bin.Close ();
+								bin = new ByteArrayInputStream (save_.bins [13]);
+								for (int i = 0; i < worldMapView_.Length; i++) {
+										worldMapView_ [i] = StreamUtil.ReadInt (bin);
 								}
-								int ax = StreamUtil.ReadInt (b);
-								int ay = StreamUtil.ReadInt (b);
+								int width = StreamUtil.ReadInt (bin);
+								int height = StreamUtil.ReadInt (bin);
 								worldMap_ = JTool.MakeArray<int[][][]> (new int[]{
-									ay,
-									ax
+									height,
+									width
 								});
 								worldMapMove_ = JTool.MakeArray<bool[][]> (new int[]{
-									ay,
-									ax
+									height,
+									width
 								});
 								worldMapLord_ = JTool.MakeArray<int[][]> (new int[]{
-									ay,
-									ax
+									height,
+									width
 								});
-								for (int bg = 0; bg < worldMap_.Length; bg++) {
-										for (int bi = 0; bi < worldMap_[bg].Length; bi++) {
-												worldMap_ [bg] [bi] = new int[StreamUtil.ReadByte (b)];
-												for (int bx = 0; bx < worldMap_[bg][bi].Length; bx++) {
-														worldMap_ [bg] [bi] [bx] = StreamUtil.ReadByte (b);
+								for (int i = 0; i < worldMap_.Length; i++) {
+										for (int j = 0; j < worldMap_[i].Length; j++) {
+												worldMap_ [i] [j] = new int[StreamUtil.ReadByte (bin)];
+												for (int k = 0; k < worldMap_[i][j].Length; k++) {
+														worldMap_ [i] [j] [k] = StreamUtil.ReadByte (bin);
 												}
-												worldMapMove_ [bg] [bi] = StreamUtil.ReadBoolean (b);
-												worldMapLord_ [bg] [bi] = StreamUtil.ReadByte (b);
+												worldMapMove_ [i] [j] = StreamUtil.ReadBoolean (bin);
+												worldMapLord_ [i] [j] = StreamUtil.ReadByte (bin);
 												// worldMapRoad_ is not reallocated here, so it keeps
 												// the size set by NewData. The saved map must have
 												// the same dimensions.
-												worldMapRoad_ [bg] [bi] = StreamUtil.ReadByte (b);
+												worldMapRoad_ [i] [j] = StreamUtil.ReadByte (bin);
 										}
 								}
-								c = StreamUtil.ReadByte (b);
-								worldMapMarchRoute_ = new int[c][][];
-								for (int by = 0; by < worldMapMarchRoute_.Length; by++) {
-										c = StreamUtil.ReadByte (b);
-										worldMapMarchRoute_ [by] = JTool.MakeArray<int[][]> (new int[]{
-									c,
+								count = StreamUtil.ReadByte (bin);
+								worldMapMarchRoute_ = new int[count][][];
+								for (int i = 0; i < worldMapMarchRoute_.Length; i++) {
+										count = StreamUtil.ReadByte (bin);
+										worldMapMarchRoute_ [i] = JTool.MakeArray<int[][]> (new int[]{
+									count,
 									2
 								});
-										for (int ch = 0; ch < worldMapMarchRoute_[by].Length; ch++) {
-												worldMapMarchRoute_ [by] [ch] [0] = StreamUtil.ReadByte (b);
-												worldMapMarchRoute_ [by] [ch] [1] = StreamUtil.ReadByte (b);
+										for (int j = 0; j < worldMapMarchRoute_[i].Length; j++) {
+												worldMapMarchRoute_ [i] [j] [0] = StreamUtil.ReadByte (bin);
+												worldMapMarchRoute_ [i] [j] [1] = StreamUtil.ReadByte (bin);
 										}
 								}
-								b.Close ();
+								bin.Close ();
 								WorldMapViewUpdate ();
 								//花火リスト再現
-								fireworks_ = (new FastVector ());
-								b = (new ByteArrayInputStream (save_.bins [16]));
-								c = StreamUtil.ReadInt (b);
-								for (int cm = 0; cm < c; cm++) {
-										int cs = StreamUtil.ReadInt (b);
-										int[] cx = new int[cs];
-										for (int cy = 0; cy < cx.Length; cy++) {
-												cx [cy] = StreamUtil.ReadInt (b);
+								fireworks_ = new FastVector ();
+								bin = new ByteArrayInputStream (save_.bins [16]);
+								count = StreamUtil.ReadInt (bin);
+								for (int i = 0; i < count; i++) {
+										int length = StreamUtil.ReadInt (bin);
+										int[] firework = new int[length];
+										for (int j = 0; j < firework.Length; j++) {
+												firework [j] = StreamUtil.ReadInt (bin);
 										}
-										fireworks_.AddElement (cx);
+										fireworks_.AddElement (firework);
 								}
-								b.Close ();
-								b = (new ByteArrayInputStream (save_.bins [17]));
-								for (int db = 0; db < technology_.Length; db++) {
-										technology_ [db] = StreamUtil.ReadInt (b);
+								bin.Close ();
+								bin = new ByteArrayInputStream (save_.bins [17]);
+								for (int i = 0; i < technology_.Length; i++) {
+										technology_ [i] = StreamUtil.ReadInt (bin);
 								}
-								b.Close ();
-								b = new ByteArrayInputStream (save_.bins [18]);
-								lordEvents_ = (new FastVector ());
-								c = StreamUtil.ReadShort (b);
-								for (int dg = 0; dg < c; dg++) {
-										lordEvents_.AddElement (new JInteger (StreamUtil.ReadInt (b)));
+								bin.Close ();
+								bin = new ByteArrayInputStream (save_.bins [18]);
+								lordEvents_ = new FastVector ();
+								count = StreamUtil.ReadShort (bin);
+								for (int i = 0; i < count; i++) {
+										lordEvents_.AddElement (new JInteger (StreamUtil.ReadInt (bin)));
 								}
-								lordEventWait_ = StreamUtil.ReadInt (b);
-								b.Close ();
+								lordEventWait_ = StreamUtil.ReadInt (bin);
+								bin.Close ();
 								// The check lists must be rebuilt before their saved indices are
 								// read below. Otherwise the indices would be overwritten by the
 								// list lengths.
 								InitCheckScriptData ();
-								b = (new ByteArrayInputStream (save_.bins [15]));
-								checkScriptWait_ = StreamUtil.ReadInt (b);
-								for (int dh = 0; dh < checkScriptIndex_.Length; dh++) {
-										checkScriptIndex_ [dh] = StreamUtil.ReadInt (b);
+								bin = new ByteArrayInputStream (save_.bins [15]);
+								checkScriptWait_ = StreamUtil.ReadInt (bin);
+								for (int i = 0; i < checkScriptIndex_.Length; i++) {
+										checkScriptIndex_ [i] = StreamUtil.ReadInt (bin);
 								}
-								b.Close ();
+								bin.Close ();
 				
 				
 				
 								// Final link-up steps run only after every block has been read.
 								apdat_.map_.DeserializeFinal ();
-								for (int @do = 0; @do < allHumans_.elementCount; @do++) {
-										Human dr = (Human)allHumans_.elementData [@do];
-										dr.DeserializeFinal ();
+								for (int i = 0; i < allHumans_.elementCount; i++) {
+										Human human = (Human)allHumans_.elementData [i];
+										human.DeserializeFinal ();
 								}
 								// For saves marked 2, stock of category 7 items in buildings of
 								// model table 110 is capped at 10.
-								if (apdat_.save_.ints [(1)] == 2) {
-										for (int dw = 0; dw < map_.modelTable_[110].Size(); dw++) {
-												Building dx = (Building)map_.modelTable_ [110].ElementAt (dw);
-												for (int dy = 0; dy < dx.stock_.Length; dy++) {
-														if (dx.stock_ [dy] > 0 && itemData_ [dy].category_ == 7 && dx.stock_ [dy] > 10) {
-																dx.stock_ [dy] = (10);
+								if (apdat_.save_.ints [1] == 2) {
+										for (int i = 0; i < map_.modelTable_[110].Size(); i++) {
+												Building building = (Building)map_.modelTable_ [110].ElementAt (i);
+												for (int j = 0; j < building.stock_.Length; j++) {
+														if (building.stock_ [j] > 0 && itemData_ [j].category_ == 7 && building.stock_ [j] > 10) {
+																building.stock_ [j] = 10;
 														}
 												}
 										}
 								}
 				
 						} finally {
-								if (b != null) {
-										b.Close ();
+								if (bin != null) {
+										bin.Close ();
 								}
-								b = null;
-								if (a != null) {
-										a.CloseRecordStore ();
+								bin = null;
+								if (rs != null) {
+										rs.CloseRecordStore ();
 								}
-								a = null;
+								rs = null;
 						}
 						// The blocks are cleared after loading to release memory.
-						for (int gd = 0; gd < save_.bins.Length; gd++) {
-								save_.bins [gd] = (new byte[0]);
+						for (int i = 0; i < save_.bins.Length; i++) {
+								save_.bins [i] = new byte[0];
 						}
 						Gc ();
 						map_.Setup ();
@@ -834,37 +833,37 @@ namespace main
 						ClearPopupMessages ();
 						objects_.RemoveAllElements ();
 						lordImperial_.ResetImperialCorps ();
-						for (int go = 0; go < characters_.Length; go++) {
-								if (characters_ [go] == null) {
+						for (int i = 0; i < characters_.Length; i++) {
+								if (characters_ [i] == null) {
 										continue;
 								}
-								data.Character hi = characters_ [go];
+								data.Character chara = characters_ [i];
 								// Village characters of type 3 lose their equipment, and each item
 								// goes back into stock.
-								if (hi.CheckVillage () && hi.type_ == 3) {
-										for (int id = 0; id < hi.equip_.Length; id++) {
-												if (hi.equip_[id] == -1) {
+								if (chara.CheckVillage () && chara.type_ == 3) {
+										for (int j = 0; j < chara.equip_.Length; j++) {
+												if (chara.equip_[j] == -1) {
 														continue;
 												}
-												itemData_ [hi.equip_ [id]].stock_++;
-												hi.equip_ [id] = (-1);
+												itemData_ [chara.equip_ [j]].stock_++;
+												chara.equip_ [j] = -1;
 										}
 								}
 						}
-						for (int @if = 0; @if < map_.modelTypeTable_[1].Size(); @if++) {
-								Building @in = (Building)map_.modelTypeTable_ [1].ElementAt (@if);
-								if (@in.human_ == null) {
+						for (int i = 0; i < map_.modelTypeTable_[1].Size(); i++) {
+								Building building = (Building)map_.modelTypeTable_ [1].ElementAt (i);
+								if (building.human_ == null) {
 										continue;
 								}
-								int io = @in.human_.characterIndex_;
-								Human ip = SearchHuman (io);
-								if (ip == null || ip.house_ == null) {
+								int charaIndex = building.human_.characterIndex_;
+								Human human = SearchHuman (charaIndex);
+								if (human == null || human.house_ == null) {
 										continue;
 								}
 								// A building whose resident lives in a different house is cleared,
 								// so each human is kept in only one building.
-								if (ip.house_ != @in) {
-										@in.human_ = (null);
+								if (human.house_ != building) {
+										building.human_ = null;
 								}
 						}
 				}		
