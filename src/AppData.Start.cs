@@ -83,67 +83,67 @@ namespace main
 		// Reads every data table of store 1 into characters_, characterSource_, itemData_ and the rest.
 		void LoadDataTables()
 		{
-			RecordStore a = RecordStore.OpenRecordStore(1);
-			JarInflater e = new JarInflater(a.ReadRecord(1));
+			RecordStore rs = RecordStore.OpenRecordStore(1);
+			JarInflater jar = new JarInflater(rs.ReadRecord(1));
 			try {
-				string[][] c = ReadTable(e, "character");
-				characterSource_ = c;
-				characters_ = MakeTable(c, f => new Character(f));
-				itemData_ = MakeTable(ReadTable(e, "item"), f => new ItemData(f));
-				lordData_ = MakeTable(ReadTable(e, "lord"), f => new LordData(f));
-				chipModels_ = MakeTable(ReadTable(e, "chipmodel"), f => new ChipModel(f));
-				eventData_ = MakeTable(ReadTable(e, "event"), f => new EventData(f));
-				territoryData_ = MakeTable(ReadTable(e, "territory"), f => new TerritoryData(f));
-				skillData_ = MakeTable(ReadTable(e, "skill"), f => new SkillData(f));
-				motionSetData_ = MakeTable(ReadTable(e, "motionset"), f => new MotionSetData(f));
-				stageData_ = MakeTable(ReadTable(e, "stage"), f => new StageData(f));
-				imperialData_ = MakeTable(ReadTable(e, "imperial"), f => new ImperialData(f));
-				flightData_ = MakeTable(ReadTable(e, "flight"), f => new FlightData(f));
-				equipImageData_ = MakeTable(ReadTable(e, "equipimage"), f => new EquipImageData(f));
-				string[] rows = ReadLines(e, "worldmap");
+				string[][] characterRows = ReadTable(jar, "character");
+				characterSource_ = characterRows;
+				characters_ = MakeTable(characterRows, row => new Character(row));
+				itemData_ = MakeTable(ReadTable(jar, "item"), row => new ItemData(row));
+				lordData_ = MakeTable(ReadTable(jar, "lord"), row => new LordData(row));
+				chipModels_ = MakeTable(ReadTable(jar, "chipmodel"), row => new ChipModel(row));
+				eventData_ = MakeTable(ReadTable(jar, "event"), row => new EventData(row));
+				territoryData_ = MakeTable(ReadTable(jar, "territory"), row => new TerritoryData(row));
+				skillData_ = MakeTable(ReadTable(jar, "skill"), row => new SkillData(row));
+				motionSetData_ = MakeTable(ReadTable(jar, "motionset"), row => new MotionSetData(row));
+				stageData_ = MakeTable(ReadTable(jar, "stage"), row => new StageData(row));
+				imperialData_ = MakeTable(ReadTable(jar, "imperial"), row => new ImperialData(row));
+				flightData_ = MakeTable(ReadTable(jar, "flight"), row => new FlightData(row));
+				equipImageData_ = MakeTable(ReadTable(jar, "equipimage"), row => new EquipImageData(row));
+				string[] rows = ReadLines(jar, "worldmap");
 				worldMapSource_ = new int[rows.Length][];
 				for (int i = 0; i < rows.Length; i++) {
 					worldMapSource_[i] = GetIntArray(rows[i]);
 				}
 			} finally {
-				e.Close();
-				a.CloseRecordStore();
+				jar.Close();
+				rs.CloseRecordStore();
 			}
 		}
 
 		// The non-empty lines of <name>.txt (UTF-8); none when the archive lacks the file.
-		static string[] ReadLines(JarInflater e, string name)
+		static string[] ReadLines(JarInflater jar, string name)
 		{
-			byte[] b = e.GetData(name + ".txt");
-			return b == null ? new string[0] : Map.ReadLines(b);
+			byte[] bytes = jar.GetData(name + ".txt");
+			return bytes == null ? new string[0] : Map.ReadLines(bytes);
 		}
 
 		// A table: each line's tab-separated fields at the line's id (field 0); max id + 1 long.
-		static string[][] ReadTable(JarInflater e, string name)
+		static string[][] ReadTable(JarInflater jar, string name)
 		{
-			string[] lines = ReadLines(e, name);
-			string[][] f = new string[lines.Length][];
-			int n = 0;
+			string[] lines = ReadLines(jar, name);
+			string[][] rows = new string[lines.Length][];
+			int length = 0;
 			for (int i = 0; i < lines.Length; i++) {
-				f[i] = lines[i].Split('\t');
-				n = System.Math.Max(n, JInteger.ParseInt(f[i][0]) + 1);
+				rows[i] = lines[i].Split('\t');
+				length = System.Math.Max(length, JInteger.ParseInt(rows[i][0]) + 1);
 			}
-			string[][] t = new string[n][];
-			for (int i = 0; i < f.Length; i++) {
-				t[JInteger.ParseInt(f[i][0])] = f[i];
+			string[][] table = new string[length][];
+			for (int i = 0; i < rows.Length; i++) {
+				table[JInteger.ParseInt(rows[i][0])] = rows[i];
 			}
-			return t;
+			return table;
 		}
 
-		static T[] MakeTable<T>(string[][] t, Func<string[], T> make)
+		static T[] MakeTable<T>(string[][] rows, Func<string[], T> make)
 		{
-			T[] a = new T[t.Length];
-			for (int i = 0; i < t.Length; i++) {
-				if (t[i] != null) {
-					a[i] = make(t[i]);
+			T[] table = new T[rows.Length];
+			for (int i = 0; i < rows.Length; i++) {
+				if (rows[i] != null) {
+					table[i] = make(rows[i]);
 				}
 			}
-			return a;
+			return table;
 		}
 
 		// Creates every resource set the drawing reads, with blank placeholder art: each set gets
@@ -201,36 +201,36 @@ namespace main
 		public void LoadBaseMap()
 		{
 			RemoveAllHumans();
-			RecordStore a = RecordStore.OpenRecordStore(1);
-			JarInflater e = null;
+			RecordStore rs = RecordStore.OpenRecordStore(1);
+			JarInflater jar = null;
 			try {
-				e = new JarInflater(a.ReadRecord(8));
-				Map.LoadRiverPattern(e.GetData("river.txt"));
+				jar = new JarInflater(rs.ReadRecord(8));
+				Map.LoadRiverPattern(jar.GetData("river.txt"));
 				map_ = new Map();
-				map_.LoadMap(e.GetData("map00.mab"));
+				map_.LoadMap(jar.GetData("map00.mab"));
 			} finally {
-				if (e != null) {
-					e.Close();
+				if (jar != null) {
+					jar.Close();
 				}
-				a.CloseRecordStore();
+				rs.CloseRecordStore();
 			}
 			map_.Setup();
 			for (int i = 0; i < map_.buildings_.Size(); i++) {
-				Building b = (Building)map_.buildings_.ElementAt(i);
-				if (b.resident_ == -1) {
+				Building building = (Building)map_.buildings_.ElementAt(i);
+				if (building.resident_ == -1) {
 					continue;
 				}
-				Human h = SearchHuman(b.resident_);
-				if (h == null) {
-					h = CreateHuman(0, b.resident_);
-					int[] c = b.mapchip_.GetCenter();
-					h.x_ = c[0];
-					h.y_ = c[1];
+				Human human = SearchHuman(building.resident_);
+				if (human == null) {
+					human = CreateHuman(0, building.resident_);
+					int[] center = building.mapchip_.GetCenter();
+					human.x_ = center[0];
+					human.y_ = center[1];
 				}
-				if (b.model_.type_ == ChipModel.TYPE_HOUSE) {
-					h.house_ = b;
+				if (building.model_.type_ == ChipModel.TYPE_HOUSE) {
+					human.house_ = building;
 				} else {
-					h.workshop_ = b;
+					human.workshop_ = building;
 				}
 			}
 			map_.DeserializeFinal();
@@ -409,11 +409,11 @@ namespace main
 		public static float[] getEscribedCircle_result = new float[3];
 		public void SaveSystem()
 		{
-			RecordStore a = RecordStore.OpenRecordStore(0);
+			RecordStore rs = RecordStore.OpenRecordStore(0);
 			try {
-				a.WriteRecord(0, new byte[][] { sysSave_.ToByteArray() });
+				rs.WriteRecord(0, new byte[][] { sysSave_.ToByteArray() });
 			} finally {
-				a.CloseRecordStore();
+				rs.CloseRecordStore();
 			}
 		}
 		// The event whose script this is, so that a delayed step finds it again; -1 if none.
