@@ -195,7 +195,7 @@ public class DrawTests : IDisposable
 	}
 
 	[Fact]
-	public void ZsortQuickAndBubble()
+	public void ZSortQuickAndBubble()
 	{
 		ad.ClearZSortObjects(1);
 		for (int i = 0; i < 150; i++) {
